@@ -143,6 +143,7 @@ namespace Geometry
             // a positive size at the lower corner.
             Rectangle outerRect = new Rectangle((int)this.startPt.X, (int)this.startPt.Y, (int)(this.endPt.X - this.startPt.X), (int)(this.endPt.Y - this.startPt.Y));
             directionality = '+';
+            verticality = 'H';
             if (this.startPt.X > this.endPt.X)
             {
                 outerRect.X = (int)this.endPt.X;

@@ -199,9 +199,9 @@ namespace VelveRo
                 // From here on, the array holds the alternate form, and this object stops
                 // receiving act() calls from it.
                 player[index] = altForm;
-                player[index].image = player[index].WalkE[0];
+                player[index].image = (Texture2D)player[index].WalkE[0];
                 if (facing == 'W')
-                    player[index].image = player[index].WalkW[0];
+                    player[index].image = (Texture2D)player[index].WalkW[0];
             }
         }
 
@@ -268,7 +268,7 @@ namespace VelveRo
             {
                 // A 15-pixel strip reaching 5 pixels above the feet, 5 pixels narrower on each
                 // side than the fall sprite.
-                Rectangle feet = new Rectangle((int)this.position.X - this.fallE[0].Width / 2 + 5, (int)this.position.Y - 5, this.fallE[0].Width - 10, 15);
+                Rectangle feet = new Rectangle((int)this.position.X - ((Texture2D)this.fallE[0]).Width / 2 + 5, (int)this.position.Y - 5, ((Texture2D)this.fallE[0]).Width - 10, 15);
                 foreach (Block blok in block)
                 {
                     // Each block the feet overlap adds its own burst of five puffs, so landing

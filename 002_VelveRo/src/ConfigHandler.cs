@@ -2,11 +2,7 @@ using System;
 using System.IO;
 using System.IO.IsolatedStorage;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Storage;
-using Microsoft.Xna.Framework.GamerServices;
 using System.Xml.Serialization;
-using Storage.ConfigData;
-using Storage.Classes;
 using Microsoft.Xna.Framework.Audio;
 namespace VelveRo
 {

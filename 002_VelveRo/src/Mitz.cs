@@ -7,11 +7,8 @@ using Geometry;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Storage;
-using Storage.Classes;
 
 namespace VelveRo
 {
@@ -101,7 +98,7 @@ namespace VelveRo
             Texture2D[][] animELotus = { electrobust1 };
             
             // Only animE[0] of this ability is read here, as the pose while the burst is active.
-            Ability Electroburst = new Ability(0, 60, 5, true, false, animELotus, animELotus, null, null, this, 15);
+            Ability Electroburst = new Ability(0, 60, 5, true, false, electrobust1, electrobust1, null, null, this, 15);
             secondaryAction[0] = Electroburst;
             Texture2D overlay1Text = content.Load<Texture2D>(fileLoc + "ElectroburstOverlay1");
             Texture2D overlay2Text = content.Load<Texture2D>(fileLoc + "ElectroburstOverlay2");
