@@ -652,7 +652,7 @@ namespace VelveRo
             hitBox = content.Load<Texture2D>("Art\\GUI\\Square");
             HUD = content.Load<Texture2D>(path + "HUD");
             //read char info file
-            string location = "CharInfo\\" + name + "//" + name + ".txt";
+            string location = "CharInfo/" + name + "/" + name + ".txt";
             System.IO.TextReader read = new System.IO.StreamReader(location);
             read.ReadLine(); this.displayName = read.ReadLine();
             
@@ -4443,7 +4443,7 @@ namespace VelveRo
             
             // The combo file is read strictly by position. Line six holds the type: move, range or
             // close, in any case.
-            string location = "CharInfo\\" + name + "\\Combo" + comboNum + ".txt";
+            string location = "CharInfo/" + name + "/Combo" + comboNum + ".txt";
 
             System.IO.TextReader read = new System.IO.StreamReader(location);
             //description.  holds ONLY the type

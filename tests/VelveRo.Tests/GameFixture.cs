@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using VelveRo;
 using Xunit;
 
@@ -21,6 +22,11 @@ namespace VelveRo.Tests
             Game.RunOneFrame();
             ConfigAfterFirstStart = File.ReadAllText("config.ini");
         }
+
+        /// <summary>Reads or writes one of SW_Game's private fields, as its input handling does.</summary>
+        public T Get<T>(string field) => (T)typeof(SW_Game).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game);
+        public void Set(string field, object value) => typeof(SW_Game).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Game, value);
+        public void Call(string method, params object[] args) => typeof(SW_Game).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Game, args);
 
         public void Dispose() => Game.Dispose();
     }
