@@ -84,7 +84,7 @@ namespace VelveRo
         }
 
         /// <summary>
-        /// Output looks like "Item,X,Y,depth,rotation,image,|". Every field needs its trailing
+        /// Output looks like "Item,X,Y,depth,rotation,type,|". Every field needs its trailing
         /// comma because the parser reads each field up to the next comma.
         /// </summary>
         public String generateDRMString()
@@ -95,7 +95,7 @@ namespace VelveRo
             tmpstr += this.obj.position.Y.ToString() + ",";
             tmpstr += this.obj.drawDepth.ToString() + ",";
             tmpstr += this.obj.rotation.ToString() + ",";
-            tmpstr += this.obj.imageLocation;
+            tmpstr += this.type;
             tmpstr += ",|";
             return tmpstr;
         }
@@ -146,7 +146,7 @@ namespace VelveRo
             next = manip.ToCharArray().ElementAt(0);
             while (next != ',') { toType += next; manip = manip.Substring(1); next = manip.ToCharArray().ElementAt(0); }
             locLoc = toType;
-            // The fifth field, the saved image path, is passed as the type argument.
+            // The fifth field is the saved type, which picks the texture and the effect again.
             newItem = new Item(locLoc, content, locX, locY);
             newItem.obj.setRotation(locRot);
             newItem.obj.drawDepth = locDD;

@@ -55,13 +55,13 @@ namespace VelveRo
         /// <summary>
         /// Reads the text written by generateDRMString: "Item,x,y,depth,rotation,image,|". Each
         /// field is read up to the next comma, so the trailing comma before "|" is required for the
-        /// image field. A first field other than "Item" returns an object built with a null image.
+        /// image field. A first field other than "Item" returns an object built with this one's image.
         /// x and y must be integers; a fractional position written by ToString makes
         /// Convert.ToInt32 throw.
         /// </summary>
         public virtual PhysicsObject parseDRMString(string InputString, ContentManager content)
         {
-            PhysicsObject o = new PhysicsObject(null, content, 0, 0);
+            PhysicsObject o = new PhysicsObject(this.image, content, 0, 0);
             int xPos, yPos;
             float depth, rot;
 
@@ -125,6 +125,7 @@ namespace VelveRo
 
             Texture2D temp = content.Load<Texture2D>(fragment);
             o = new PhysicsObject(temp, content, xPos, yPos);
+            o.imageLocation = fragment;
             o.setRotation(rot);
             o.drawDepth = depth;
             return o;
