@@ -3424,11 +3424,11 @@ namespace VelveRo
                     {
                         temp = (MeleeAttack)crouchAtk[0];
                     }
-                    if (this.isJump && this.jumpAtk != null)
+                    if (this.isJump && this.jumpAtk != null && jumpAtk.Count() > 0)
                     {
                         temp = (MeleeAttack)jumpAtk[0];
                     }
-                    if (this.velocity.Y > 0.2 && this.fallAtk != null)
+                    if (this.velocity.Y > 0.2 && this.fallAtk != null && fallAtk.Count() > 0)
                     {
                         temp = (MeleeAttack)fallAtk[0];
                     }

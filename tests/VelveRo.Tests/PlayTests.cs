@@ -326,5 +326,26 @@ namespace VelveRo.Tests
             counter.Update(second);
             Assert.Equal(42, counter.frameRate);
         }
+
+        [Fact]
+        public void DebugOverlayDrawsEveryFormMidAttack()
+        {
+            var content = fixture.Game.Content;
+            var draw = typeof(SW_Game).GetMethod("Draw", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            fixture.Game.debug = true;
+            try
+            {
+                foreach (Character c in new Character[] { new Black(content), new BlackAlt(content), new Saffron(content), new Nodachi(content), new Mitz(content) })
+                {
+                    Character[] player = StartIn(100, 3, c);
+                    Frames(player, 60);
+                    c.attack();
+                    c.isJump = true;
+                    c.velocity.Y = 2;
+                    draw.Invoke(fixture.Game, new object[] { new GameTime() });
+                }
+            }
+            finally { fixture.Game.debug = false; }
+        }
     }
 }
