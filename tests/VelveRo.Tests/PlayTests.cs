@@ -73,6 +73,12 @@ namespace VelveRo.Tests
             fixture.Game.finalizeCharacterSelect();
             Assert.IsType<BattMap1>(CurrentMap);
             Assert.Equal(4, fixture.Get<int>("gameMode"));
+            player[1] = new Mitz(fixture.Game.Content) { position = new Vector2(700, 600) };
+            player[0].position = new Vector2(400, 600);
+            Frames(player, 60);
+            fixture.Get<ArrayList>("bullet").Add(new RAttack(player[1].position.X - 30, player[1].position.Y - 30, 'E', 8, player[1].image, 12, 0, 0, 0, player[0]));
+            Frames(player, 5);
+            Assert.Equal(188f, player[1].health);
         }
 
         [Fact]
