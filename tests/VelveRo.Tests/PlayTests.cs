@@ -26,6 +26,13 @@ namespace VelveRo.Tests
             fixture.Game.loadMap(room);
             return slots;
         }
+        /// <summary>Starts a campaign room and lets the players fall onto its floor.</summary>
+        Character[] StartLanded(int room, params Character[] players)
+        {
+            Character[] slots = StartIn(room, 3, players);
+            Frames(slots, 60);
+            return slots;
+        }
         Map CurrentMap => fixture.Get<Map>("map");
 
         /// <summary>One simulated update of the world, in the order SW_Game.Update runs it.</summary>
@@ -99,8 +106,7 @@ namespace VelveRo.Tests
         {
             var content = fixture.Game.Content;
             Character mitz = new Mitz(content);
-            Character[] player = StartIn(100, 3, mitz);
-            Frames(player, 60);
+            Character[] player = StartLanded(100, mitz);
             Type(mitz, "dfa");                       // move
             Assert.Equal(180f, mitz.mana, 1);
             Frame(player);
@@ -114,8 +120,7 @@ namespace VelveRo.Tests
             Assert.Equal(0, mitz.comboHandler.comboString.Length);
 
             Character black = new Black(content);
-            player = StartIn(100, 3, black);
-            Frames(player, 60);
+            player = StartLanded(100, black);
             Type(black, "dfa");                      // close
             Frame(player);
             Assert.NotEmpty(fixture.Get<List<attackArea>>("attack"));
@@ -128,8 +133,7 @@ namespace VelveRo.Tests
         public void MitzActionKeysFireAndShield()
         {
             Character mitz = new Mitz(fixture.Game.Content);
-            Character[] player = StartIn(100, 3, mitz);
-            Frames(player, 60);
+            Character[] player = StartLanded(100, mitz);
             mitz.ActionKeyOnePress();
             for (int i = 0; i < 30; i++) { mitz.ActionKeyHold(fixture.Get<ArrayList>("bullet"), null, null); Frame(player); }
             Assert.True(fixture.Get<ArrayList>("bullet").Count >= 2);
@@ -150,8 +154,7 @@ namespace VelveRo.Tests
         public void BlackTransformsIntoBlackAltAndBack()
         {
             Character black = new Black(fixture.Game.Content);
-            Character[] player = StartIn(0, 3, black);
-            Frames(player, 60);
+            Character[] player = StartLanded(0, black);
             foreach (System.Type form in new[] { typeof(BlackAlt), typeof(Black) })
             {
                 player[0].comboHandler.comboString = "bdb";
@@ -195,8 +198,7 @@ namespace VelveRo.Tests
         {
             var content = fixture.Game.Content;
             Character nodachi = new Nodachi(content);
-            Character[] player = StartIn(100, 3, nodachi);
-            Frames(player, 60);
+            Character[] player = StartLanded(100, nodachi);
             Character slime = new SlimeG(content) { teamNumber = 2, position = nodachi.position + new Vector2(40, 0) };
             CurrentMap.enemy.Add(slime);
             slime.stun(100);
@@ -206,8 +208,7 @@ namespace VelveRo.Tests
             Assert.True(nodachi.xpEarned > 0);
 
             Character mitz = new Mitz(content);
-            player = StartIn(100, 3, mitz, new Saffron(content));
-            Frames(player, 60);
+            player = StartLanded(100, mitz, new Saffron(content));
             player[1].position = mitz.position + new Vector2(100, 0);
             slime = new SlimeG(content) { teamNumber = 2, range = 0, position = mitz.position + new Vector2(200, 0) };
             CurrentMap.enemy.Add(slime);
@@ -266,8 +267,7 @@ namespace VelveRo.Tests
         {
             var content = fixture.Game.Content;
             Character saffron = new Saffron(content);
-            Character[] player = StartIn(100, 3, saffron);
-            Frames(player, 60);
+            Character[] player = StartLanded(100, saffron);
             float x = saffron.position.X;
             saffron.stun(20);
             saffron.knockback(30f, 'E');
@@ -293,8 +293,7 @@ namespace VelveRo.Tests
         {
             var content = fixture.Game.Content;
             Character mitz = new Mitz(content);
-            Character[] player = StartIn(100, 3, mitz);
-            Frames(player, 60);
+            Character[] player = StartLanded(100, mitz);
             CurrentMap.enemy.Clear();
             Character slime = new SlimeG(content) { teamNumber = 2, position = mitz.position + new Vector2(500, -200) };
             CurrentMap.enemy.Add(slime);
@@ -343,8 +342,7 @@ namespace VelveRo.Tests
             {
                 foreach (Character c in new Character[] { new Black(content), new BlackAlt(content), new Saffron(content), new Nodachi(content), new Mitz(content) })
                 {
-                    Character[] player = StartIn(100, 3, c);
-                    Frames(player, 60);
+                    Character[] player = StartLanded(100, c);
                     c.attack();
                     c.isJump = true;
                     c.velocity.Y = 2;
