@@ -46,9 +46,9 @@ namespace Geometry
         public bool Contains(Point p)
         {
             bool result = false;
-            // The box excludes its right and bottom edges, so with centre (10,10) and radius 5 the
-            // point (15,10) is rejected even though its distance equals the radius.
-            if (this.location().Contains(p))
+            // The box includes its edges, so with centre (10,10) and radius 5 the point (15,10)
+            // passes on to the distance test, which accepts it.
+            if (Math.Abs(p.X - this.center().X) <= this.radius() && Math.Abs(p.Y - this.center().Y) <= this.radius())
             {
                 float xDif = Math.Abs(p.X - this.center().X);
                 float yDif = Math.Abs(p.Y - this.center().Y);
@@ -66,8 +66,8 @@ namespace Geometry
         public bool Contains(Vector2 p)
         {
             bool result = false;
-            // The box test uses the truncated point, while the distance uses the exact one.
-            if (this.location().Contains(new Point((int)p.X, (int)p.Y)))
+            // The box test and the distance both use the exact point.
+            if (Math.Abs(p.X - this.center().X) <= this.radius() && Math.Abs(p.Y - this.center().Y) <= this.radius())
             {                
                 float xDif = Math.Abs(p.X - this.center().X);
                 float yDif = Math.Abs(p.Y - this.center().Y);

@@ -321,9 +321,9 @@ namespace Geometry
                 return false;
 
 
-            // 0.5 is added before the int cast, so a positive offset of 2.6 becomes 3.
-            intersection.X = p1.X + (int)(0.5f + (Ua * (p2.X - p1.X)));
-            intersection.Y = p1.Y + (int)(0.5f + (Ua * (p2.Y - p1.Y)));
+            // 0.5 is added before rounding down, so an offset of 2.6 becomes 3 and -2.6 becomes -3.
+            intersection.X = p1.X + (int)Math.Floor(0.5f + (Ua * (p2.X - p1.X)));
+            intersection.Y = p1.Y + (int)Math.Floor(0.5f + (Ua * (p2.Y - p1.Y)));
 
             return true;
         }

@@ -6,7 +6,7 @@ using Microsoft.Xna.Framework.Graphics;
 namespace VelveRo
 {
     /// <summary>
-    /// Rectangular zone whose effect is applied to every player on each call to act.
+    /// Rectangular zone whose effect is applied to every player inside it on each call to act.
     /// </summary>
     public class Area
     {
@@ -32,8 +32,8 @@ namespace VelveRo
 
         /// <summary>
         /// Only the "move" effect does anything; any other effect string leaves players unchanged.
-        /// Area does not test location here, so scaling reaches every non-null player each call.
-        /// With value1 = 0.5, a velocity.X of 8 becomes 4, and it keeps shrinking on later calls.
+        /// Only players whose collision box touches location are scaled. With value1 = 0.5, a
+        /// velocity.X of 8 becomes 4, and it keeps shrinking on later calls while they stay inside.
         /// </summary>
         public void act(Character[] player)
         {
@@ -41,7 +41,7 @@ namespace VelveRo
             {
                 foreach (Character p in player)
                 {
-                    if (p != null)
+                    if (p != null && location.Intersects(p.collisionRect()))
                     {
                         p.velocity.X *= value1;
                         p.velocity.Y *= value2;

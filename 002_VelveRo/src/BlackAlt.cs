@@ -53,6 +53,9 @@ namespace VelveRo
             {
                 comboHandler.comboString = "";
                 isTransform = true;
+                // Starts at 1 because animate() shows frame animFrame - 1.
+                animFrame = 1;
+                animTimer = transformFrameRate;
             }
         }
 

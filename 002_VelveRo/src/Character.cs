@@ -1100,10 +1100,11 @@ namespace VelveRo
             read.ReadLine();
             dummy = read.ReadLine();
             this.crouchYBulletOffset = (int)Convert.ToDouble(dummy);
+            //crouch projectile x offset
             read.ReadLine();
             read.ReadLine();
             dummy = read.ReadLine();
-            this.crouchYBulletOffset = (int)Convert.ToDouble(dummy);
+            this.crouchXBulletOffset = (int)Convert.ToDouble(dummy);
             //projectile angles
             read.ReadLine();
             read.ReadLine();
@@ -1775,7 +1776,7 @@ namespace VelveRo
                             velocity.X += tempMA.xMovement;
                         }
                         else
-                            velocity.X -= -tempMA.xMovement;
+                            velocity.X -= tempMA.xMovement;
                     }
 
                     // Each act frame pairs by index with imgE, imgW, xOffsets and yOffsets. Those
@@ -2180,10 +2181,10 @@ namespace VelveRo
                     position.X += velocity.X;
                 }
                 //ATTACK OVERRIDE
-                if(isAttack && !isCrouch)
+                else if(isAttack && !isCrouch)
                 {
-                    // While attacking and not crouching, this adds velocity again. If the previous
-                    // condition also passed, the character moves twice its velocity this update.
+                    // While attacking and not crouching, this adds velocity when the previous
+                    // condition did not, so the character moves once its velocity this update.
                     position.X += velocity.X;
                 }
 
@@ -2436,9 +2437,6 @@ namespace VelveRo
             //if there are no targets, stop.
             if (targets.Count == 0)
             {
-                // Targets exist but currTarget may still be null, because pickTarget only chooses
-                // when livePlayerCount is above zero. The else branch expects an enemy-only list
-                // never to be the only source.
                 velocity.X = 0;
             }
             else
@@ -2679,8 +2677,8 @@ namespace VelveRo
             // The nearest target along X wins. If every candidate is 9999.99 or more away,
             // currTarget keeps its previous value.
             float dist = 9999.99f;
-            //if there are players, find the closest one
-            if (livePlayerCount > 0)
+            //if there are targets, find the closest one
+            if (targets.Count > 0)
             {
                 float distance = 0;
                 foreach (Character p in targets)
@@ -3477,8 +3475,8 @@ namespace VelveRo
             {
                 // The countdown is drawn twice, one pixel apart, in grey and black, to give a
                 // shadow.
-                spriteBatch.DrawString(menuFont, this.respawnTimer.ToString(), new Vector2(viewportRect.X + 85 + (HUD.Width + 25) * (num), viewportRect.Y + 30), Color.LightGray, 0, Vector2.Zero, 1.3f, SpriteEffects.None, 0.00009f);
-                spriteBatch.DrawString(menuFont, this.respawnTimer.ToString(), new Vector2(viewportRect.X + 86 + (HUD.Width + 25) * (num), viewportRect.Y + 31), Color.Black, 0, Vector2.Zero, 1.3f, SpriteEffects.None, 0.000091f);
+                spriteBatch.DrawString(menuFont, this.respawnTimer.ToString(), new Vector2(viewportRect.X + 85 + (viewportRect.Width / 4 * num), viewportRect.Y + 30), Color.LightGray, 0, Vector2.Zero, 1.3f, SpriteEffects.None, 0.00009f);
+                spriteBatch.DrawString(menuFont, this.respawnTimer.ToString(), new Vector2(viewportRect.X + 86 + (viewportRect.Width / 4 * num), viewportRect.Y + 31), Color.Black, 0, Vector2.Zero, 1.3f, SpriteEffects.None, 0.000091f);
             }
         }
 
@@ -3529,7 +3527,7 @@ namespace VelveRo
                         {
                             if (this.facing == 'E')
                             {
-                                Texture2D tempTex = (Texture2D)BlastE[random.Next(BlastE.Count - 1)];
+                                Texture2D tempTex = (Texture2D)BlastE[random.Next(BlastE.Count)];
                                 dest = new Rectangle((int)(this.position.X + this.xBlastOffset), (int)(this.position.Y - this.yBlastOffset), tempTex.Width, tempTex.Height);
                                 if (visibleArea.Contains(dest) || visibleArea.Intersects(dest))
                                 {
@@ -3538,7 +3536,7 @@ namespace VelveRo
                             }
                             if (this.facing == 'W')
                             {
-                                Texture2D tempTex = (Texture2D)BlastW[random.Next(BlastW.Count - 1)];
+                                Texture2D tempTex = (Texture2D)BlastW[random.Next(BlastW.Count)];
                                 dest = new Rectangle((int)(this.position.X - this.xBlastOffset - tempTex.Width), (int)(this.position.Y - this.yBlastOffset), tempTex.Width, tempTex.Height);
                                 if (visibleArea.Contains(dest) || visibleArea.Intersects(dest))
                                 {
@@ -3559,7 +3557,7 @@ namespace VelveRo
                         {
                             if (this.facing == 'E')
                             {
-                                Texture2D tempTex = (Texture2D)BlastE[random.Next(BlastE.Count - 1)];
+                                Texture2D tempTex = (Texture2D)BlastE[random.Next(BlastE.Count)];
                                 dest = new Rectangle((int)(this.position.X + this.image.Width / 2 + blastCrouchXOffset), (int)(this.position.Y - this.blastCrouchYOffset), tempTex.Width, tempTex.Height);
                                 if (visibleArea.Contains(dest) || visibleArea.Intersects(dest))
                                 {
@@ -3568,7 +3566,7 @@ namespace VelveRo
                             }
                             if (this.facing == 'W')
                             {
-                                Texture2D tempTex = (Texture2D)BlastW[random.Next(BlastE.Count - 1)];
+                                Texture2D tempTex = (Texture2D)BlastW[random.Next(BlastW.Count)];
                                 dest = new Rectangle((int)(this.position.X - this.image.Width / 2 - tempTex.Width - blastCrouchXOffset), (int)(this.position.Y - this.blastCrouchYOffset), tempTex.Width, tempTex.Height);
                                 if (visibleArea.Contains(dest) || visibleArea.Intersects(dest))
                                 {
@@ -3590,7 +3588,7 @@ namespace VelveRo
                         {
                             if (this.facing == 'E')
                             {
-                                Texture2D tempTex = (Texture2D)JumpAtkBlastE[random.Next(JumpAtkBlastE.Count - 1)];
+                                Texture2D tempTex = (Texture2D)JumpAtkBlastE[random.Next(JumpAtkBlastE.Count)];
                                 dest = new Rectangle((int)(this.position.X + this.jumpXBlastOffset), (int)(this.position.Y - this.jumpYBlastOffset - tempTex.Height), tempTex.Width, tempTex.Height);
                                 if (visibleArea.Contains(dest) || visibleArea.Intersects(dest))
                                 {
@@ -3599,7 +3597,7 @@ namespace VelveRo
                             }
                             if (this.facing == 'W')
                             {
-                                Texture2D tempTex = (Texture2D)JumpAtkBlastW[random.Next(JumpAtkBlastW.Count - 1)];
+                                Texture2D tempTex = (Texture2D)JumpAtkBlastW[random.Next(JumpAtkBlastW.Count)];
                                 dest = new Rectangle((int)(this.position.X - this.jumpXBlastOffset - tempTex.Width), (int)(this.position.Y - this.jumpYBlastOffset - tempTex.Height), tempTex.Width, tempTex.Height);
                                 if (visibleArea.Contains(dest) || visibleArea.Intersects(dest))
                                 {
@@ -3621,7 +3619,7 @@ namespace VelveRo
                         {
                             if (this.facing == 'E')
                             {
-                                Texture2D tempTex = (Texture2D)FallAttackBlastE[random.Next(FallAttackBlastE.Count - 1)];
+                                Texture2D tempTex = (Texture2D)FallAttackBlastE[random.Next(FallAttackBlastE.Count)];
                                 dest = new Rectangle((int)(this.position.X + this.fallXBlastOffset), (int)(this.position.Y - this.fallYBlastOffset), tempTex.Width, tempTex.Height);
                                 if (visibleArea.Contains(dest) || visibleArea.Intersects(dest))
                                 {
@@ -3630,7 +3628,7 @@ namespace VelveRo
                             }
                             if (this.facing == 'W')
                             {
-                                Texture2D tempTex = (Texture2D)FallAttackBlastW[random.Next(FallAttackBlastE.Count - 1)];
+                                Texture2D tempTex = (Texture2D)FallAttackBlastW[random.Next(FallAttackBlastW.Count)];
                                 dest = new Rectangle((int)(this.position.X - this.fallXBlastOffset - tempTex.Width), (int)(this.position.Y - this.fallYBlastOffset), tempTex.Width, tempTex.Height);
                                 if (visibleArea.Contains(dest) || visibleArea.Intersects(dest))
                                 {
@@ -3996,7 +3994,8 @@ namespace VelveRo
             if(combo.Count() > 0)
             if (activeCombo.Count > 0)
             {
-                foreach (int num in activeCombo)
+                // A copy is walked because end() removes the number from activeCombo.
+                foreach (int num in activeCombo.ToArray())
                 {
                     
                         foreach (Ability a in combo)
@@ -4007,9 +4006,6 @@ namespace VelveRo
                             }
                         }
                     
-                    // Only the first active combo number is handled before the loop stops.
-                    // comboHandler.clear() runs first, whatever the combos are.
-                    break;
                 }
             }
         }
@@ -4336,9 +4332,9 @@ namespace VelveRo
         /// <returns></returns>
         public Character clone()
         {
-            // Frame lists, frame-index arrays and the combo abilities are shared with the source
-            // by reference. Changing one list affects both characters. Each clone gets its own
-            // combo handler.
+            // Frame lists, frame-index arrays, the attacks, the HUD and the combo abilities are
+            // shared with the source by reference. Changing one list affects both characters.
+            // Each clone gets its own combo handler.
             Character c = new Character(this.hitBox);
             c.name = name;
             c.hitBox = hitBox;
@@ -4415,6 +4411,23 @@ namespace VelveRo
             c.peakW = this.peakW;
             c.crouchE = this.crouchE;
             c.crouchW = this.crouchW;
+            c.atk = this.atk;
+            c.crouchAtk = this.crouchAtk;
+            c.jumpAtk = this.jumpAtk;
+            c.fallAtk = this.fallAtk;
+            c.HUD = this.HUD;
+            c.BlastE = this.BlastE;
+            c.BlastW = this.BlastW;
+            c.CrouchAtkE = this.CrouchAtkE;
+            c.CrouchAtkW = this.CrouchAtkW;
+            c.JumpAtkE = this.JumpAtkE;
+            c.JumpAtkW = this.JumpAtkW;
+            c.JumpAtkBlastE = this.JumpAtkBlastE;
+            c.JumpAtkBlastW = this.JumpAtkBlastW;
+            c.FallAttackE = this.FallAttackE;
+            c.FallAttackW = this.FallAttackW;
+            c.FallAttackBlastE = this.FallAttackBlastE;
+            c.FallAttackBlastW = this.FallAttackBlastW;
             c.portrait = this.portrait;
             c.charSelImg = this.charSelImg;
             c.image = image;
@@ -4445,7 +4458,7 @@ namespace VelveRo
             // close, in any case.
             string location = "CharInfo/" + name + "/Combo" + comboNum + ".txt";
 
-            System.IO.TextReader read = new System.IO.StreamReader(location);
+            using System.IO.TextReader read = new System.IO.StreamReader(location);
             //description.  holds ONLY the type
             read.ReadLine(); //.
                 read.ReadLine();

@@ -150,9 +150,8 @@ namespace VelveRo
                 str = str.Substring(1);
                 c = (str.ToCharArray()).ElementAt(0);
             }
-            // Health is saved as a float but read back as an integer, so a value like "12.5" would
-            // fail to parse.
-            ret.health = Convert.ToInt32(data);
+            // Health is saved as a float and read back as one, so a value like "12.5" survives.
+            ret.health = (float)Convert.ToDouble(data);
             data = "";
             str = str.Substring(1);
             c = (str.ToCharArray()).ElementAt(0);

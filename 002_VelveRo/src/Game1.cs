@@ -534,14 +534,13 @@ namespace VelveRo
                         XboxControl = true;
                     }
                     // These are edge tests: a step is counted only on the update the stick crosses
-                    // 0.25, so holding the stick moves the cursor one row. Here
-                    // prevGamePadState[i] is indexed by position in the connected-pad list, not by
-                    // PlayerIndex.
-                    if ((gamepadState.ThumbSticks.Left.Y < -0.25) && (prevGamePadState[i].ThumbSticks.Left.Y >= -0.25))
+                    // 0.25, so holding the stick moves the cursor one row. prevGamePadState is
+                    // indexed by PlayerIndex, as in character select.
+                    if ((gamepadState.ThumbSticks.Left.Y < -0.25) && (prevGamePadState[(int)playerIndex[i]].ThumbSticks.Left.Y >= -0.25))
                     {
                         menuSelect++;
                     }
-                    if ((gamepadState.ThumbSticks.Left.Y > 0.25) && (prevGamePadState[i].ThumbSticks.Left.Y <= 0.25))
+                    if ((gamepadState.ThumbSticks.Left.Y > 0.25) && (prevGamePadState[(int)playerIndex[i]].ThumbSticks.Left.Y <= 0.25))
                     {
                         menuSelect--;
                     }
@@ -567,7 +566,7 @@ namespace VelveRo
                         checkMenu(menuSelect);
 
                     }
-                    prevGamePadState[i] = gamepadState;
+                    prevGamePadState[(int)playerIndex[i]] = gamepadState;
                 }
             }
             //Character Select, working a bit but will need removal upon a game not using a choice of 1 - 7.
@@ -1704,10 +1703,10 @@ namespace VelveRo
                         if (gameMode == 4 && player[i].respawnTimer > 0)
                         {
                             // The text is drawn twice, 1 px apart, at slightly different depths to
-                            // give the timer a shadow. Its x step is HUD.Width + 25, not the
-                            // quarter-screen spacing used by the bars.
-                            spriteBatch.DrawString(menuFont, player[i].respawnTimer.ToString(), new Vector2(viewportRect.X + 85 + ((HUD.Width + 25) * i), viewportRect.Y + 30), Color.LightGray, 0f, new Vector2(0, 0), 1.3f, SpriteEffects.None, 0.009f);
-                            spriteBatch.DrawString(menuFont, player[i].respawnTimer.ToString(), new Vector2(viewportRect.X + 86 + ((HUD.Width + 25) * i), viewportRect.Y + 31), Color.Black, 0f, new Vector2(0, 0), 1.3f, SpriteEffects.None, 0.0091f);
+                            // give the timer a shadow. Its x step is the quarter-screen spacing
+                            // used by the bars.
+                            spriteBatch.DrawString(menuFont, player[i].respawnTimer.ToString(), new Vector2(viewportRect.X + 85 + ((viewportRect.Width / 4 * i)), viewportRect.Y + 30), Color.LightGray, 0f, new Vector2(0, 0), 1.3f, SpriteEffects.None, 0.009f);
+                            spriteBatch.DrawString(menuFont, player[i].respawnTimer.ToString(), new Vector2(viewportRect.X + 86 + ((viewportRect.Width / 4 * i)), viewportRect.Y + 31), Color.Black, 0f, new Vector2(0, 0), 1.3f, SpriteEffects.None, 0.0091f);
                         }
                     }
                 }
@@ -1733,9 +1732,8 @@ namespace VelveRo
                 spriteBatch.Draw(Square, viewportRect, null, new Color(0, 0, 0, ((float)gameOverTime / 2 )/ 255), 0f, Vector2.Zero, SpriteEffects.None, 0.0002f);
 
             }
-            // The exact value 510 matches neither branch, so for that one update no black overlay
-            // is drawn.
-            if (gameOverTime > 510)
+            // From 510 on the overlay is fully black.
+            if (gameOverTime >= 510)
             {
                 spriteBatch.Draw(Square, viewportRect, null, new Color(0, 0, 0, ((float)1)), 0f, Vector2.Zero, SpriteEffects.None, 0.0002f);
 

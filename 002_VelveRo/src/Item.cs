@@ -123,14 +123,13 @@ namespace VelveRo
             manip = manip.Substring(1);
             next = manip.ToCharArray().ElementAt(0);
             while (next != ',') { toType += next; manip = manip.Substring(1); next = manip.ToCharArray().ElementAt(0); }
-            // X and Y go through Convert.ToInt32, so they must be whole numbers. A fractional
-            // position such as "100.5" throws FormatException.
-            locX = Convert.ToInt32(toType);
+            // X and Y are cut to whole pixels, so a fractional position such as "100.5" reads as 100.
+            locX = (int)Convert.ToDouble(toType);
             toType = "";
             manip = manip.Substring(1);
             next = manip.ToCharArray().ElementAt(0);
             while (next != ',') { toType += next; manip = manip.Substring(1); next = manip.ToCharArray().ElementAt(0); }
-            locY = Convert.ToInt32(toType);
+            locY = (int)Convert.ToDouble(toType);
             toType = "";
             manip = manip.Substring(1);
             next = manip.ToCharArray().ElementAt(0);

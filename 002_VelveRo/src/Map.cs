@@ -446,7 +446,7 @@ namespace VelveRo
                 Sprite nest3 = new Sprite(masktexture, spriteDir, new Rectangle(-500, -500, 500, BG.location.Height + 500), .0005f, false);
                 prop.Add(nest3);
 
-                Sprite nest4 = new Sprite(masktexture, spriteDir, new Rectangle(-500, BG.location.Height, BG.location.Width + 500, 500), .0005f, false);
+                Sprite nest4 = new Sprite(masktexture, spriteDir, new Rectangle(-500, BG.location.Height, BG.location.Width + 1000, 500), .0005f, false);
                 prop.Add(nest4);
             }
             return this;

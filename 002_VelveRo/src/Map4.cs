@@ -125,7 +125,7 @@ namespace VelveRo
             prop.Add(spr);
             tex = content.Load<Texture2D>("Art\\Props\\CrankValve");
             spr = new Sprite(tex, file, new Rectangle(160, 345, tex.Width, tex.Height), .74f, false);
-            spr.rotation = 90;
+            spr.rotation = MathHelper.ToRadians(90);
             // A tiny rotation step, so the valve is set as rotating yet barely turns.
             spr.setRotationInc(.0000001f);
             prop.Add(spr);

@@ -95,12 +95,12 @@ namespace VelveRo
             //once the fight has started and isn't already over
             if (fightStarted)
             {
+                // Counts frames since a player last touched a lift. Touching a lift resets it,
+                // so it only grows while lifts are left alone.
+                noPlayerOnPipes++;
                 //runs once for each pipe
                 for (int i = 0; i < hydPlat.Count; i++)
                 {
-                    // Counts pipe checks since a player last touched a lift. Touching a lift
-                    // resets it, so it only grows while lifts are left alone.
-                    noPlayerOnPipes++;
                     foreach (Character p in player)
                     {
                         //The pipes only react to living players
@@ -161,7 +161,7 @@ namespace VelveRo
 
 
                 // Stricter than zero so that one frame without contact does not start the return.
-                // Every frame adds 8, one per lift.
+                // Every frame adds 1.
                 if (noPlayerOnPipes > 5)
                 {
                     //else, the black pipes move back to their default positions

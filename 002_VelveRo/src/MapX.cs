@@ -25,9 +25,9 @@ namespace VelveRo
             BGLoc = "Art\\Maps\\Bluesky";
 
             startX = 400;
-            // This start point is lower than the 1000 pixel room height, so it starts the player
-            // below the bottom edge of the room.
-            startY = 1850;
+            // The start point stands on the ground slab, whose top is 150 pixels above the room's
+            // bottom edge.
+            startY = 850;
 
             // The base constructor has already built BG from the placeholder image; this only
             // swaps in the sky texture before BG is replaced below.

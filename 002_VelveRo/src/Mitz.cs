@@ -246,13 +246,14 @@ namespace VelveRo
         }
         public override void SecondActionKeyHold(ArrayList bullet, List<attackArea> atk, ArrayList effect)
         {
-            // The check comes before the increment and drain, so one more tick of drain happens on
-            // the call that ends the burst.
+            // The check comes before the increment and drain, so the call that ends the burst and
+            // every later call while the key stays held drain nothing.
             if (mana <= 1 || burstTime > burstTimeMax)
                 burstActive = false;
             ++burstTime;
             
-            mana -= burstManaDrain;
+            if (burstActive)
+                mana -= burstManaDrain;
             if (burstTime > firstBurstMark)
             {
                 burstOverlay1.location.X = (int)position.X;

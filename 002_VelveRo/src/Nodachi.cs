@@ -253,6 +253,7 @@ namespace VelveRo
                 inst.Pitch = (float)random.NextDouble() * 0.1f - ((float)random.NextDouble() * 0.2f);
                 inst.IsLooped = false; inst.Play();
                 soundPlayed = true;
+                lastFrame = animFrame;
             }
 
             // This must run after the sound check. Resetting on a new frame lets the next attack's

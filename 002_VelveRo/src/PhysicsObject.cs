@@ -56,8 +56,7 @@ namespace VelveRo
         /// Reads the text written by generateDRMString: "Item,x,y,depth,rotation,image,|". Each
         /// field is read up to the next comma, so the trailing comma before "|" is required for the
         /// image field. A first field other than "Item" returns an object built with this one's image.
-        /// x and y must be integers; a fractional position written by ToString makes
-        /// Convert.ToInt32 throw.
+        /// A fractional x or y, as left by falling under gravity, is cut to a whole pixel.
         /// </summary>
         public virtual PhysicsObject parseDRMString(string InputString, ContentManager content)
         {
@@ -86,7 +85,7 @@ namespace VelveRo
                 buffer = buffer.Substring(1);
                 delim = buffer.ToCharArray().ElementAt(0);
             }
-            xPos = Convert.ToInt32(fragment);
+            xPos = (int)Convert.ToDouble(fragment);
 
             fragment = ""; buffer = buffer.Substring(1); delim = buffer.ToCharArray().ElementAt(0);
             while (delim != ',')
@@ -95,7 +94,7 @@ namespace VelveRo
                 buffer = buffer.Substring(1);
                 delim = buffer.ToCharArray().ElementAt(0);
             }
-            yPos = Convert.ToInt32(fragment);
+            yPos = (int)Convert.ToDouble(fragment);
 
             fragment = ""; buffer = buffer.Substring(1); delim = buffer.ToCharArray().ElementAt(0);
             while (delim != ',')
@@ -159,7 +158,7 @@ namespace VelveRo
                         {
                             // Sitting over a block edge gives a sideways push of one tenth of the
                             // overhang, nudging the object back toward the block.
-                            if (this.collisionRect().Left < b.location().Left) { this.velocity.X = -(b.location().Left - collisionRect().Left) / 10; }
+                            if (this.collisionRect().Left < b.location().Left) { this.velocity.X = (b.location().Left - collisionRect().Left) / 10; }
                             if (this.collisionRect().Right > b.location().Right) { this.velocity.X = -(this.collisionRect().Right - b.location().Right) / 10; }
                             if (this.collisionRect().Y + image.Height > b.location().Top && this.collisionRect().Y < b.location().Top + 11)
                             {

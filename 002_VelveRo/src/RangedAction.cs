@@ -35,10 +35,10 @@ namespace VelveRo
             if (hero.facing == 'W')
                 dx = -xBulletOffset;
 
-            // The random offset covers spread/2 times a value in [0,1) minus spread, so it always
-            // falls between -spread and -spread/2 degrees. With spread 10 the range is -10 to -5.
+            // The random offset covers spread times a value in [0,1) minus spread/2, so it falls
+            // between -spread/2 and spread/2 degrees. With spread 10 the range is -5 to 5.
             float angle = MathHelper.ToRadians((float)fireAngle + 
-                (float)((hero.random.NextDouble() * (spread / 2)) - spread));
+                (float)((hero.random.NextDouble() * spread) - (spread / 2)));
 
             // For a west-facing hero the angle is mirrored across the vertical, so facing W with 0
             // rad becomes Pi.

@@ -541,11 +541,11 @@ namespace VelveRo
             //General debug controls
             if (debug)
             {
-                if (keyboardState[0].IsKeyDown(Keys.NumPad1) && player[0] != null) { player[keybdPlayer].damHealth(-10); }
-                if (keyboardState[0].IsKeyDown(Keys.NumPad2) && player[0] != null) { player[keybdPlayer].damHealth(10); }
+                if (keyboardState[0].IsKeyDown(Keys.NumPad1) && keybdPlayer != -1 && player[keybdPlayer] != null) { player[keybdPlayer].damHealth(-10); }
+                if (keyboardState[0].IsKeyDown(Keys.NumPad2) && keybdPlayer != -1 && player[keybdPlayer] != null) { player[keybdPlayer].damHealth(10); }
                 if (keyboardState[0].IsKeyDown(Keys.Decimal) && prevKeyboardState[0].IsKeyUp(Keys.Decimal)) { noClip = !noClip; }
-                if (keyboardState[0].IsKeyDown(Keys.F5) && prevKeyboardState[0].IsKeyUp(Keys.F5)) { player[keybdPlayer].endAllCombos(); }
-                if (keyboardState[0].IsKeyDown(Keys.F6) && prevKeyboardState[0].IsKeyUp(Keys.F6)) { player[keybdPlayer].interruptCombo(2); }
+                if (keyboardState[0].IsKeyDown(Keys.F5) && prevKeyboardState[0].IsKeyUp(Keys.F5) && keybdPlayer != -1 && player[keybdPlayer] != null) { player[keybdPlayer].endAllCombos(); }
+                if (keyboardState[0].IsKeyDown(Keys.F6) && prevKeyboardState[0].IsKeyUp(Keys.F6) && keybdPlayer != -1 && player[keybdPlayer] != null) { player[keybdPlayer].interruptCombo(2); }
             }
 
             // Saved only after every keyboard check above. Moving this earlier would make all edge
@@ -577,8 +577,8 @@ namespace VelveRo
                     }
                     // The stick has to cross the 0.25 threshold since the last frame to move the
                     // cursor once. A held stick does not scroll the menu.
-                    if (gamePadState[i].ThumbSticks.Left.Y < -0.25 && prevGamePadState[i].ThumbSticks.Left.Y >= -0.25) { menuSelect++; }
-                    if (gamePadState[i].ThumbSticks.Left.Y > 0.25 && prevGamePadState[i].ThumbSticks.Left.Y <= 0.25) { menuSelect--; }
+                    if (gamePadState[i].ThumbSticks.Left.Y < -0.25 && prevGamePadState[(int)gamePadCount[i]].ThumbSticks.Left.Y >= -0.25) { menuSelect++; }
+                    if (gamePadState[i].ThumbSticks.Left.Y > 0.25 && prevGamePadState[(int)gamePadCount[i]].ThumbSticks.Left.Y <= 0.25) { menuSelect--; }
                     if (menuSelect < 1 && XboxControl) { menuSelect = 3; }
                     if (menuSelect > 3 && XboxControl) { menuSelect = 1; }
 
@@ -593,7 +593,7 @@ namespace VelveRo
                     {
                         checkMenu(menuSelect);
                     }
-                    prevGamePadState[i] = gamePadState[i];
+                    prevGamePadState[(int)gamePadCount[i]] = gamePadState[i];
                 }
 
             }
@@ -727,9 +727,9 @@ namespace VelveRo
 
                     if (gamePadState[pNum].Buttons.Back == ButtonState.Pressed && gamePadState[pNum].Buttons.Start == ButtonState.Pressed) quit();
 
-                    // pNum is the controller and gamePadIndex is the player slot it controls. The
-                    // keyboard player's own controller index is skipped here.
-                    if (pNum != keybdPlayer && gamePadIndex != -1 && player[gamePadIndex] != null)
+                    // pNum is the controller and gamePadIndex is the player slot it controls. A pad
+                    // that drives the keyboard player's slot is skipped here.
+                    if (gamePadIndex != keybdPlayer && gamePadIndex != -1 && player[gamePadIndex] != null)
                     {
                         if (player[gamePadIndex].health > 0 && player[gamePadIndex].stunTime <= 0)
                         {
@@ -1753,7 +1753,7 @@ namespace VelveRo
                 // is 255 / 2 / 255, which is 0.5.
                 spriteBatch.Draw(Square, viewportRect, null, new Color(0, 0, 0, (gameOverTime / 2f) / 255f), 0, Vector2.Zero, SpriteEffects.None, 0.0002f);
             }
-            if (gameOverTime > 510)
+            if (gameOverTime >= 510)
             {
                 spriteBatch.Draw(Square, viewportRect, null, new Color(0f, 0f, 0f, 1f), 0, Vector2.Zero, SpriteEffects.None, 0.0002f);
             }

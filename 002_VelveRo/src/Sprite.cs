@@ -316,7 +316,7 @@ namespace VelveRo
                     xInput[i] += MathHelper.Pi * speed[i] / 100;
                     if (xInput[i] > 6.28318548f)
                     {
-                        xInput[i] += 0f;
+                        xInput[i] -= 6.28318548f;
                     }
                     velocity.Y += (float)(Math.Sin(MathHelper.ToRadians(sinAngle[i])) * Math.Sin(xInput[i])) * amplitude[i] * speed[i];
                     velocity.X += (float)(Math.Cos(MathHelper.ToRadians(sinAngle[i])) * Math.Sin(xInput[i])) * amplitude[i] * speed[i];
@@ -396,8 +396,8 @@ namespace VelveRo
         {
             rotationInc = angle;
             // This shift lasts only until the next move(), which rewrites location from position.
-            location.X -= image.Width / 2;
-            location.Y -= image.Height / 2;
+            location.X += image.Width / 2;
+            location.Y += image.Height / 2;
             rotationCenter = new Vector2(image.Width / 2, image.Height / 2);
         }
 

@@ -104,7 +104,7 @@ namespace VelveRo
 
             // This lower cluster repeats the gear pattern roughly 300 pixels further down, with
             // gears turning in opposite directions so they appear to mesh.
-            prop.Add(new Sprite(gear1, @"Art\Props\Gear1", new Rectangle(309, 588 + 2*gear1.Height, gear1.Width, gear1.Height), 0.9f, false));
+            prop.Add(new Sprite(gear1, @"Art\Props\Gear1", new Rectangle(309, 598, gear1.Width, gear1.Height), 0.9f, false));
             ((Sprite)prop[prop.Count - 1]).setRotationInc(MathHelper.ToRadians(1));
             prop.Add(new Sprite(gear2, @"Art\Props\Gear2", new Rectangle(308, 603 + gear1.Width - 10, gear1.Width, gear1.Height), 0.9f, false));
             ((Sprite)prop[prop.Count - 1]).setRotationInc(MathHelper.ToRadians(-1));
@@ -162,6 +162,7 @@ namespace VelveRo
             Character c = new SlimeG(content);
             c.position = new Vector2(600, BG.location.Bottom-150);
             c.teamNumber = 2;
+            enemy.Add(c);
 
             c = new Black(content);
             c.position = new Vector2(790, BG.location.Bottom - 50);

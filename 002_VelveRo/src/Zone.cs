@@ -21,7 +21,7 @@ namespace VelveRo
         public int x = 0, y = 0;
 
         Texture2D image;
-        public Color col = new Color(0, 1, 0) * 0.5f;
+        public Color col = new Color(0f, 1f, 0f) * 0.5f;
 
         #endregion
 

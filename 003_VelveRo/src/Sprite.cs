@@ -768,8 +768,8 @@ namespace VelveRo
             location.Height = (int)(scaleValue * location.Height);
             if (scaleValue < 1)
             {
-                location.X += (location.Width-prevWidth)/2;
-                location.Y += (location.Height-prevHeight)/2;
+                location.X -= (location.Width-prevWidth)/2;
+                location.Y -= (location.Height-prevHeight)/2;
             }
             else
             {
@@ -900,9 +900,9 @@ namespace VelveRo
                         velocity.Y += (float)(Math.Sin(MathHelper.ToRadians(angle[n])) * speed[n]);
                         break;
                     case "sin":
-                        // This phase is never wrapped, so it keeps growing for as long as the
-                        // movement runs.
+                        // Wraps back by one full turn, so the phase stays within 0 to 2π.
                         xInput[n] = xInput[n] + MathHelper.Pi * speed[n] / 100;
+                        if (xInput[n] > 6.28318548f) { xInput[n] -= 6.28318548f; }
                         velocity.Y += (float)(Math.Sin(MathHelper.ToRadians(sinAngle[n])) * Math.Sin(xInput[n])) * amplitude[n] * speed[n];
                         velocity.X += (float)(Math.Cos(MathHelper.ToRadians(sinAngle[n])) * Math.Sin(xInput[n])) * amplitude[n] * speed[n];
                         break;
@@ -974,17 +974,17 @@ namespace VelveRo
 
         }
         /// <summary>
-        /// Each call moves location up and left by half the image size to make up for the centred
-        /// pivot, so repeated calls move the sprite further, and move() later overwrites location
-        /// from position. The pivot uses the image size, not location, and is in source-texture
+        /// Each call moves location down and right by half the image size to make up for the
+        /// centred pivot, so repeated calls move the sprite further, and move() later overwrites
+        /// location from position. The pivot uses the image size, not location, and is in source-texture
         /// pixels.
         /// </summary>
         public void setRotationInc(float angle)
         {
             rotationInc = angle;
 
-            location.X -= image.Width / 2;
-            location.Y -= image.Height / 2;
+            location.X += image.Width / 2;
+            location.Y += image.Height / 2;
             
             rotationCenter = new Vector2(image.Width / 2, image.Height / 2);
         }

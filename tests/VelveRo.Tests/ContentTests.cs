@@ -17,6 +17,7 @@ namespace VelveRo.Tests
             Character mitz = new Mitz(fixture.Game.Content);
             Assert.Equal(("Mitz", 5f, 8f, true, 200f), (mitz.displayName, mitz.speed, mitz.jumpSpeed, mitz.isRanged, mitz.health));
             Assert.Equal((4, 2, 3), (mitz.WalkE.Count, mitz.fallE.Count, mitz.DeathE.Count));
+            Assert.Equal((20, 20), (mitz.crouchXBulletOffset, mitz.crouchYBulletOffset));
             Assert.Equal(new[] { "dfa", "ffa", "dua" }, mitz.comboString);
             Assert.Equal(new[] { "empty", "range", "close" }, mitz.combo.Select(a => a.type));
             Assert.IsType<MoveAction>(mitz.combo[0]);
@@ -80,7 +81,8 @@ namespace VelveRo.Tests
             Assert.IsType<Mitz>(player[0]);
             Assert.Null(player[1]);
             Assert.IsType<TestMap>(map);
-            Assert.Equal((2, 3, 1, 1), (map.enemy.Count, map.item.Count, map.destructible.Count, map.zone.Count));
+            Assert.Equal((3, 3, 1, 1), (map.enemy.Count, map.item.Count, map.destructible.Count, map.zone.Count));
+            Assert.IsType<SlimeG>(map.enemy[0]);
             Assert.Equal(3, fixture.Get<int>("gameMode"));
         }
 

@@ -48,10 +48,10 @@ namespace VelveRo.Tests
 
             Destructible door = new Destructible(100, Tex(@"Art\Destructibles\Door1_1"), Tex(@"Art\Destructibles\Door1_2"), Tex(@"Art\Destructibles\Door1_3"),
                 @"Art\Destructibles\Door1_1", @"Art\Destructibles\Door1_2", @"Art\Destructibles\Door1_3", new Rectangle(780, 380, 20, 200), 0.3f, false);
-            door.damHealth(40);
+            door.damHealth(40.5f);
             Destructible doorBack = door.parseDRMString(door.generateDRMString(), content);
             Assert.Equal(door.generateDRMString(), doorBack.generateDRMString());
-            Assert.Equal((60f, 100), (doorBack.health, doorBack.maxHealth));
+            Assert.Equal((59.5f, 100), (doorBack.health, doorBack.maxHealth));
         }
 
         [Fact]
@@ -66,6 +66,22 @@ namespace VelveRo.Tests
             crate.imageLocation = @"Art\Props\box2";
             PhysicsObject crateBack = crate.parseDRMString(crate.generateDRMString(), content);
             Assert.Equal(crate.generateDRMString(), crateBack.generateDRMString());
+
+            crate.position.Y += 0.6f;                // fallen a little under gravity
+            Assert.Equal(new Vector2(120, 80), crate.parseDRMString(crate.generateDRMString(), content).position);
+            medKit.obj.position.Y += 0.6f;
+            Assert.Equal(new Vector2(500, 300), medKit.parseDRMString(medKit.generateDRMString(), content).obj.position);
+        }
+
+        [Fact]
+        public void SpriteShrinksAndGrowsAboutItsCentre()
+        {
+            Sprite small = new Sprite(Tex(@"Art\GUI\Square"), @"Art\GUI\Square", new Rectangle(100, 100, 40, 40), 0.5f, false);
+            Sprite large = new Sprite(Tex(@"Art\GUI\Square"), @"Art\GUI\Square", new Rectangle(100, 100, 40, 40), 0.5f, false);
+            small.setScale(0.5f);
+            large.setScale(2f);
+            Assert.Equal((20, 80), (small.location.Width, large.location.Width));
+            Assert.Equal(large.location.Center, small.location.Center);
         }
 
         [Fact]

@@ -139,6 +139,8 @@ namespace VelveRo.Tests
             Assert.True(fixture.Get<ArrayList>("bullet").Count >= 2);
             mitz.ActionKeyRelease();
             Assert.Empty(mitz.activeCombo);
+            float[] angles = Enumerable.Range(0, 50).Select(_ => ((RangedAction)mitz.defaultAction[0]).spawnBullet().rotation).ToArray();
+            Assert.True(angles.Min() < 0 && angles.Max() > 0 && angles.Max() <= MathHelper.ToRadians(2));   // spread 4 scatters both ways
 
             Character slime = new SlimeG(fixture.Game.Content);
             mitz.SecondActionKeyOnePress();
@@ -147,6 +149,12 @@ namespace VelveRo.Tests
             mitz.damHealth(10);
             mitz.OnHit(new Attack(10, 0, 0, 0), slime);
             Assert.Equal((200f, mana - 10, 15f), (mitz.health, mitz.mana, slime.health));
+            mitz.SecondActionKeyRelease();
+
+            mitz.mana = 1;                           // the burst ends on low mana while the key stays held
+            mitz.SecondActionKeyOnePress();
+            for (int i = 0; i < 10; i++) mitz.SecondActionKeyHold(null, null, null);
+            Assert.Equal(1f, mitz.mana);
             mitz.SecondActionKeyRelease();
         }
 
@@ -157,6 +165,8 @@ namespace VelveRo.Tests
             Character[] player = StartLanded(0, black);
             foreach (System.Type form in new[] { typeof(BlackAlt), typeof(Black) })
             {
+                player[0].animFrame = 0;             // idle on its first frame, timer still running
+                player[0].animTimer = 3;
                 player[0].comboHandler.comboString = "bdb";
                 player[0].ActionKeyOnePress();
                 Frames(player, 40);
@@ -207,6 +217,14 @@ namespace VelveRo.Tests
             Assert.True(slime.health < slime.maxHealth);
             Assert.True(nodachi.xpEarned > 0);
 
+            Frames(player, 30);
+            nodachi.facing = 'W';
+            nodachi.atk[0].xMovement = 3;            // a lunging attack goes the way it faces
+            float x = nodachi.position.X;
+            nodachi.attack();
+            Frames(player, 3);
+            Assert.True(nodachi.position.X < x);
+
             Character mitz = new Mitz(content);
             player = StartLanded(100, mitz, new Saffron(content));
             player[1].position = mitz.position + new Vector2(100, 0);
@@ -242,6 +260,20 @@ namespace VelveRo.Tests
             mitz.position = next.obj.position + new Vector2(0, 20);
             fixture.Game.checkItems();
             Assert.Equal(items - 1, CurrentMap.item.Count);       // full health: the kit stays
+        }
+
+        [Fact]
+        public void MoveAreasScaleOnlyThePlayersInside()
+        {
+            Character mitz = new Mitz(fixture.Game.Content);
+            Character[] player = StartLanded(100, mitz);
+            CurrentMap.area.Add(new Area("move", new Rectangle((int)mitz.position.X + 300, 0, 100, 5000), 0.5f, 1f));
+            mitz.velocity.X = 4;
+            CurrentMap.act(player);
+            Assert.Equal(4f, mitz.velocity.X);
+            mitz.position.X += 320;
+            CurrentMap.act(player);
+            Assert.Equal(2f, mitz.velocity.X);
         }
 
         [Fact]
@@ -303,6 +335,12 @@ namespace VelveRo.Tests
             Frames(player, 200);
             Assert.True(mitz.health < mitz.maxHealth);
 
+            Character rival = new SlimeG(content) { teamNumber = 3, position = slime.position + new Vector2(300, 0) };
+            CurrentMap.enemy.Add(rival);
+            slime.AI(new Character[4], CurrentMap, CurrentMap.block, CurrentMap.destructible, CurrentMap.hazard);
+            Assert.Equal('E', slime.facing);         // no player to target: the other team's enemy is chosen
+            CurrentMap.enemy.Remove(rival);
+
             slime.damHealth(1000);
             Frames(player, 200);
             Assert.Contains(slime, CurrentMap.enemy.Cast<Character>());
@@ -340,7 +378,7 @@ namespace VelveRo.Tests
             fixture.Game.debug = true;
             try
             {
-                foreach (Character c in new Character[] { new Black(content), new BlackAlt(content), new Saffron(content), new Nodachi(content), new Mitz(content) })
+                foreach (Character c in new Character[] { new Black(content), new BlackAlt(content), new Saffron(content), new Nodachi(content), new Mitz(content), new Nodachi(content).clone() })
                 {
                     Character[] player = StartLanded(100, c);
                     c.attack();
