@@ -976,8 +976,8 @@ namespace VelveRo
         /// <summary>
         /// Each call moves location down and right by half the image size to make up for the
         /// centred pivot, so repeated calls move the sprite further, and move() later overwrites
-        /// location from position. The pivot uses the image size, not location, and is in source-texture
-        /// pixels.
+        /// location from position. The pivot uses the image size, not location, and is in
+        /// source-texture pixels.
         /// </summary>
         public void setRotationInc(float angle)
         {
