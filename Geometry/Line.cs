@@ -64,8 +64,7 @@ namespace Geometry
 
         public float xOffset()
         {
-            float xoff = endPt.X - startPt.X;
-            return xoff;
+            return endPt.X - startPt.X;
         }
         public float yOffset()
         {

@@ -88,7 +88,7 @@ namespace VelveRo
             {
                 if (player[i] != null)
                 {
-                    if ((object)player[i] == (object)this)
+                    if (player[i] == this)
                     {
                         section = i;
                         break;
@@ -182,7 +182,7 @@ namespace VelveRo
                             Sprite temp = new Sprite(DustPuff, puffImageLoc, puffLoc, .2f, false);
                             temp.age = puffAge;
                             temp.setRotationInc(90f);
-                            temp.setMovement(7, (float)(random.Next(360)));
+                            temp.setMovement(7, random.Next(360));
                             temp.rotation = random.Next(360);
                             temp.setColor(Color.Khaki*.5f);
                             effect.Add(temp);

@@ -103,29 +103,27 @@ namespace VelveRo
         public void draw(SpriteBatch spriteBatch, Rectangle vp, bool[] playerJoined, SpriteFont font, ContentManager content)
         {
             float ratio = 1;
-            // Integer division, and the result is unused.
-            float vpRatio = vp.Width / vp.Height;
 
             ratio = (float)vp.Width / (float)charSelectOverlay.Width;
 
             // The panel is inset horizontally by 1% of the viewport width on each side and split
             // into four equal columns, one per player.
-            Rectangle vckRect = new Rectangle(vp.Left + vp.Width / 100, vp.Top, vp.Width - 2 * (vp.Width / 100), vp.Height);
+            Rectangle panelRect = new Rectangle(vp.Left + vp.Width / 100, vp.Top, vp.Width - 2 * (vp.Width / 100), vp.Height);
 
             int offset = vp.Width / 4;
 
             #region set run animation origins
             
 
-            currCharGraphic[0].position = new Vector2(vckRect.Left, vckRect.Top);
-            currCharGraphic[1].position = new Vector2(vckRect.Left + vckRect.Width / 4, vckRect.Top);
-            currCharGraphic[2].position = new Vector2(vckRect.Left + vckRect.Width / 2, vckRect.Top);
-            currCharGraphic[3].position = new Vector2(vckRect.Left + vckRect.Width / 4 * 3, vckRect.Top);
+            currCharGraphic[0].position = new Vector2(panelRect.Left, panelRect.Top);
+            currCharGraphic[1].position = new Vector2(panelRect.Left + panelRect.Width / 4, panelRect.Top);
+            currCharGraphic[2].position = new Vector2(panelRect.Left + panelRect.Width / 2, panelRect.Top);
+            currCharGraphic[3].position = new Vector2(panelRect.Left + panelRect.Width / 4 * 3, panelRect.Top);
 
-            currCharGraphic[0].location = new Rectangle(vckRect.Left, vckRect.Top, vckRect.Width / 4, vckRect.Height);
-            currCharGraphic[1].location = new Rectangle(vckRect.Left + vckRect.Width / 4, vckRect.Top, vckRect.Width / 4, vckRect.Height);
-            currCharGraphic[2].location = new Rectangle(vckRect.Left + vckRect.Width / 2, vckRect.Top, vckRect.Width / 4, vckRect.Height);
-            currCharGraphic[3].location = new Rectangle(vckRect.Left + vckRect.Width / 4 * 3, vckRect.Top, vckRect.Width / 4, vckRect.Height);
+            currCharGraphic[0].location = new Rectangle(panelRect.Left, panelRect.Top, panelRect.Width / 4, panelRect.Height);
+            currCharGraphic[1].location = new Rectangle(panelRect.Left + panelRect.Width / 4, panelRect.Top, panelRect.Width / 4, panelRect.Height);
+            currCharGraphic[2].location = new Rectangle(panelRect.Left + panelRect.Width / 2, panelRect.Top, panelRect.Width / 4, panelRect.Height);
+            currCharGraphic[3].location = new Rectangle(panelRect.Left + panelRect.Width / 4 * 3, panelRect.Top, panelRect.Width / 4, panelRect.Height);
             #endregion
 
             // Join text uses the playerJoined parameter, while portraits and names follow
@@ -135,8 +133,8 @@ namespace VelveRo
                 //If player hasen't joined, draw text
                 if (!playerJoined[i])
                 {
-                    spriteBatch.DrawString(font, "Press Attack", new Vector2(30 + offset * i, vckRect.Height / 3 - 25), Color.White);
-                    spriteBatch.DrawString(font, "To Join", new Vector2(30 + offset * i, vckRect.Height / 3), Color.White);
+                    spriteBatch.DrawString(font, "Press Attack", new Vector2(30 + offset * i, panelRect.Height / 3 - 25), Color.White);
+                    spriteBatch.DrawString(font, "To Join", new Vector2(30 + offset * i, panelRect.Height / 3), Color.White);
                 }
 
                 if (!(selection[i] == -3))
@@ -161,16 +159,16 @@ namespace VelveRo
             {
                 if (!(selection[i] == -3))
                 {
-                    spriteBatch.DrawString(font, " " + currChar[i].displayName, new Vector2(vckRect.Left + 10 + (vckRect.Width / 4) * i, vckRect.Bottom - (vckRect.Height / 11) - 5), Color.Black, 0f, Vector2.Zero, ratio, SpriteEffects.None, .59f);
+                    spriteBatch.DrawString(font, " " + currChar[i].displayName, new Vector2(panelRect.Left + 10 + (panelRect.Width / 4) * i, panelRect.Bottom - (panelRect.Height / 11) - 5), Color.Black, 0f, Vector2.Zero, ratio, SpriteEffects.None, .59f);
                 }
             }
 
             //Draw Bottom Square
-            spriteBatch.Draw(square, new Rectangle(vckRect.Left, vckRect.Bottom - vckRect.Height / 9, vckRect.Width, vckRect.Height / 9), null, Color.White, 0f, Vector2.Zero, SpriteEffects.None, .6f);
+            spriteBatch.Draw(square, new Rectangle(panelRect.Left, panelRect.Bottom - panelRect.Height / 9, panelRect.Width, panelRect.Height / 9), null, Color.White, 0f, Vector2.Zero, SpriteEffects.None, .6f);
 
             // Layer depths give the order: overlay at .5, names at .59, bottom bar at .6,
             // portraits at .7.
-            spriteBatch.Draw(charSelectOverlay, vckRect, null, Color.White, 0f, Vector2.Zero, SpriteEffects.None, .5f);
+            spriteBatch.Draw(charSelectOverlay, panelRect, null, Color.White, 0f, Vector2.Zero, SpriteEffects.None, .5f);
         }
 
 

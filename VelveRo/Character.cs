@@ -2735,11 +2735,11 @@ namespace VelveRo
 
                 if (facing == 'E')
                 {
-                    image = (Texture2D)StunE[animFrame - 1];
+                    image = StunE[animFrame - 1];
                 }
                 if (facing == 'W')
                 {
-                    image = (Texture2D)StunW[animFrame - 1];
+                    image = StunW[animFrame - 1];
                 }
                 return;
             }
@@ -3040,11 +3040,11 @@ namespace VelveRo
                 }
                 if (facing == 'E')
                 {
-                    image = (Texture2D)AtkE[atkNumber][animFrame - 1];
+                    image = AtkE[atkNumber][animFrame - 1];
                 }
                 if (facing == 'W')
                 {
-                    image = (Texture2D)AtkW[atkNumber][animFrame - 1];
+                    image = AtkW[atkNumber][animFrame - 1];
                 }
                 return;
             }
@@ -3261,11 +3261,11 @@ namespace VelveRo
                     }
                     if (facing == 'E')
                     {
-                        image = (Texture2D)WalkAtkE[walkAtkNumber][animFrame - 1];
+                        image = WalkAtkE[walkAtkNumber][animFrame - 1];
                     }
                     if (facing == 'W')
                     {
-                        image = (Texture2D)WalkAtkW[walkAtkNumber][animFrame - 1];
+                        image = WalkAtkW[walkAtkNumber][animFrame - 1];
                     }
                     return;
                 }
@@ -3456,12 +3456,12 @@ namespace VelveRo
         {
             // Bar widths are percentages, so a full bar is 100 pixels. 128 of 255 health gives a
             // 50-pixel bar.
-            int hpPer = (int)(((float)this.health / (float)this.maxHealth) * 100);
-            int mpPer = (int)(((float)this.mana / (float)this.maxMana) * 100);
+            int hpPer = (int)((this.health / this.maxHealth) * 100);
+            int mpPer = (int)((this.mana / this.maxMana) * 100);
             int num = playerNum; //dummy int
             // Each player's panel is shifted by a quarter of the viewport width, so four players
             // fit across.
-            spriteBatch.Draw(portrait, new Rectangle(viewportRect.X + 75 + (viewportRect.Width / 4 * num), viewportRect.Y + 25, (int)(portrait.Width), (int)(portrait.Height)), null, Color.White, 0, Vector2.Zero, SpriteEffects.None, 0.00003f);
+            spriteBatch.Draw(portrait, new Rectangle(viewportRect.X + 75 + (viewportRect.Width / 4 * num), viewportRect.Y + 25, portrait.Width, portrait.Height), null, Color.White, 0, Vector2.Zero, SpriteEffects.None, 0.00003f);
             //bar outline
             spriteBatch.Draw(hitBox, new Rectangle(viewportRect.X + 55 + (viewportRect.Width / 4 * num), viewportRect.Y + 30 + (HUD.Height - 35), HUD.Width - 10, 15), null, Color.Black, 0, Vector2.Zero, SpriteEffects.None, 0.000002f);
             //health bar
@@ -4081,7 +4081,7 @@ namespace VelveRo
             if (!isDead)
             {
                 // Dead characters never gain invulnerability, so a body can still be hit.
-                invulTime = (int)(inv);
+                invulTime = inv;
             }
         }
 
@@ -4254,7 +4254,7 @@ namespace VelveRo
 
             if (health > maxHealth)
             {
-                health = (float)maxHealth;
+                health = maxHealth;
             }
         }
         /// <summary>
@@ -4272,7 +4272,7 @@ namespace VelveRo
 
             if (health > maxHealth)
             {
-                health = (float)maxHealth;
+                health = maxHealth;
             }
         }
         /// <summary>
@@ -4289,9 +4289,9 @@ namespace VelveRo
                 mana = 0;
             }
 
-            if (mana > (float)maxMana)
+            if (mana > maxMana)
             {
-                mana = (float)maxMana;
+                mana = maxMana;
             }
         }
         /// <summary>
@@ -4307,9 +4307,9 @@ namespace VelveRo
                 mana = 0;
             }
 
-            if (mana > (float)maxMana)
+            if (mana > maxMana)
             {
-                mana = (float)maxMana;
+                mana = maxMana;
             }
         }
         /// <summary>

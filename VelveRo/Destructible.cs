@@ -264,7 +264,7 @@ namespace VelveRo
         {
             Texture2D square = cont.Load<Texture2D>("Art\\GUI\\Square");
             // Red strength shows remaining health as a fraction of the maximum.
-            sb.Draw(square, collisionRect(), null, new Color((float)health / maxHealth, 0, 0, .2f), 0, Vector2.Zero, SpriteEffects.None, 0);
+            sb.Draw(square, collisionRect(), null, new Color(health / maxHealth, 0, 0, .2f), 0, Vector2.Zero, SpriteEffects.None, 0);
         }
     }
 }

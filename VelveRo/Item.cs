@@ -38,7 +38,7 @@ namespace VelveRo
             obj.position = new Vector2(x, y);
             // Centres the rectangle on (x, y). For example, a 32x32 image at (100,100) gives a
             // rectangle starting at (84,84).
-            obj.location = new Rectangle((int)(x - obj.image.Width/2), (int)(y - obj.image.Height/2), obj.image.Width, obj.image.Height);
+            obj.location = new Rectangle(x - obj.image.Width/2, y - obj.image.Height/2, obj.image.Width, obj.image.Height);
             obj.offCenter = true;
             obj.rotationCenter = new Vector2(obj.image.Width / 2, obj.image.Height / 2);
         }

@@ -353,8 +353,8 @@ namespace VelveRo
 
             //props
             terrainKey = @"Art\Props\TilingPipes";
-            Texture2D titpipes = content.Load<Texture2D>(terrainKey);
-            Sprite s = new Sprite(titpipes, terrainKey, new Rectangle(0, 0, tex.Width, tex.Height), 0.9f, true);
+            Texture2D tilingPipes = content.Load<Texture2D>(terrainKey);
+            Sprite s = new Sprite(tilingPipes, terrainKey, new Rectangle(0, 0, tex.Width, tex.Height), 0.9f, true);
             prop.Add(s);
 
 

@@ -18,11 +18,10 @@ namespace VelveRo
         public bool remove = false;
 
         public PhysicsObject(Texture2D image, ContentManager content, int x, int y)
-            : base((Texture2D)null, "", Rectangle.Empty, false)
+            : base(null, "", Rectangle.Empty, false)
         {
-            Texture2D temp = image;
             this.drawDepth = 0.35f;
-            this.image = temp;
+            this.image = image;
             this.position = new Vector2(x, y);
             // location is centred on (x, y); position is the centre point.
             this.location = new Rectangle(x - image.Width / 2, y - image.Height / 2, image.Width, image.Height);

@@ -37,7 +37,7 @@ namespace VelveRo
 
             // The random offset covers spread times a value in [0,1) minus spread/2, so it falls
             // between -spread/2 and spread/2 degrees. With spread 10 the range is -5 to 5.
-            float angle = MathHelper.ToRadians((float)fireAngle + 
+            float angle = MathHelper.ToRadians(fireAngle + 
                 (float)((hero.random.NextDouble() * spread) - (spread / 2)));
 
             // For a west-facing hero the angle is mirrored across the vertical, so facing W with 0
@@ -96,10 +96,6 @@ namespace VelveRo
 
             this.xBulletOffset = xBulletOffset;
             this.yBulletOffset = yBulletOffset;
-
-            // duration is assigned to itself here; the value passed as dur goes only to the base
-            // constructor.
-            this.duration = duration;
 
             // The template bullet is built once; each shot clones it at the hero's current
             // position.

@@ -211,8 +211,6 @@ namespace VelveRo
         { 
             spriteBatch = new SpriteBatch(GraphicsDevice);
 
-            Texture2D tempStunStar0 = Content.Load<Texture2D>(@"Art\Maps\cheapBG");
-
             //Load character select
             HUD = Content.Load<Texture2D>(@"Art\GUI\HUD");
 
@@ -1116,7 +1114,7 @@ namespace VelveRo
                     if (player.Count<Character>() > 0) { foreach (Character p in player) { if (p != rAtk.Firer() && p != null && p.isTargetable) { if (p.health > 0) { if (rAtk.Firer().teamNumber != p.teamNumber || allyDamage == true) { if (rAtk.collisionLine().Intersects(p.collisionRect())) { setNextFrameCollision(rAtk, p.collisionRect()); rAtk.slowed = 2; } if (p.collisionRect().Intersects(rAtk.collisionRect())) { Impact(rAtk.position.X, rAtk.position.Y); p.damHealth(rAtk.damage); p.knockback(rAtk); p.stun(rAtk.stunDur); rAtk.Firer().OnConnect(rAtk, p); p.OnHit(rAtk, rAtk.Firer()); if(rAtk.Firer().teamNumber != p.teamNumber){ rAtk.Firer().xpEarned += p.charLevel; }  bullet.Remove(rAtk); checkBullets(); return; } } } } } }
                     // XP for hitting an enemy scales with level and damage. For example, level 3
                     // and damage 20 give 3 * 20 / 10 = 6.
-                    if (map.enemy.Count > 0) { foreach (Character e in map.enemy) { if (e != rAtk.Firer() && rAtk.Firer().teamNumber != e.teamNumber && e.isTargetable) { if (e.health > 0) { if (rAtk.collisionLine().Intersects(e.collisionRect())) { setNextFrameCollision(rAtk, e.collisionRect()); rAtk.slowed = 2; } if (e.collisionRect().Intersects(rAtk.collisionRect())) { Impact(rAtk.position.X, rAtk.position.Y); e.damHealth(rAtk.damage); e.knockback(rAtk); e.stun(rAtk.stunDur); rAtk.Firer().OnConnect(rAtk, e); e.OnHit(rAtk, rAtk.Firer()); rAtk.Firer().xpEarned += e.charLevel * (float)rAtk.damage / 10f; bullet.Remove(rAtk); checkBullets(); return; } } } } }
+                    if (map.enemy.Count > 0) { foreach (Character e in map.enemy) { if (e != rAtk.Firer() && rAtk.Firer().teamNumber != e.teamNumber && e.isTargetable) { if (e.health > 0) { if (rAtk.collisionLine().Intersects(e.collisionRect())) { setNextFrameCollision(rAtk, e.collisionRect()); rAtk.slowed = 2; } if (e.collisionRect().Intersects(rAtk.collisionRect())) { Impact(rAtk.position.X, rAtk.position.Y); e.damHealth(rAtk.damage); e.knockback(rAtk); e.stun(rAtk.stunDur); rAtk.Firer().OnConnect(rAtk, e); e.OnHit(rAtk, rAtk.Firer()); rAtk.Firer().xpEarned += e.charLevel * rAtk.damage / 10f; bullet.Remove(rAtk); checkBullets(); return; } } } } }
                 }
             }
         }
@@ -1167,7 +1165,7 @@ namespace VelveRo
                                         c.OnHit(atk, atk.ch);
                                         // The same XP rule as bullets: level times damage divided
                                         // by 10.
-                                        atk.ch.xpEarned += c.charLevel * (float)atk.damage / 10f;
+                                        atk.ch.xpEarned += c.charLevel * atk.damage / 10f;
                                     }
                                 }
                             }
@@ -1198,7 +1196,7 @@ namespace VelveRo
                                                 // damage.
                                                 if (atk.ch.teamNumber != c.teamNumber) 
                                                 {
-                                                    atk.ch.xpEarned += c.charLevel * (float)atk.damage / 10f; 
+                                                    atk.ch.xpEarned += c.charLevel * atk.damage / 10f; 
                                                 }
                                             }
                                         }
