@@ -4472,46 +4472,46 @@ namespace VelveRo
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
                 int comboNumber = Convert.ToInt32(dummy);
-                //SPEED OVERRIDE
+                //MANA COST
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                int XSpedOver = Convert.ToInt32(dummy);
-                //ANIMATION OVERRIDE
+                int manaCost = Convert.ToInt32(dummy);
+                //ANIMATION
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                bool overridesAnimations = false;
+                bool isAnim = false;
                 if (dummy.ToLower() == "true")
                 {
-                    overridesAnimations = true;
+                    isAnim = true;
                 }
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                int numMoveAnimFrames = Convert.ToInt32(dummy);
+                int numAnimFrames = Convert.ToInt32(dummy);
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                string moveAnimLocation = dummy;
+                string animLocation = dummy;
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                bool overridesAtkAnims = false;
+                bool isOverlay = false;
                 if (dummy.ToLower() == "true")
                 {
-                    overridesAtkAnims = true;
+                    isOverlay = true;
                 }
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                int numAtkAnimFrames = Convert.ToInt32(dummy);
+                int numOverlayFrames = Convert.ToInt32(dummy);
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                string AtkAnimLocation = dummy;
+                string overlayLocation = dummy;
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                int collisionLeftClip = Convert.ToInt32(dummy);
+                int duration = Convert.ToInt32(dummy);
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                int collisionRightClip = Convert.ToInt32(dummy);
+                int cooldown = Convert.ToInt32(dummy);
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                int colAlphaOverride = Convert.ToInt32(dummy);
+                int mirageDur = Convert.ToInt32(dummy);
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
                 // Colour parts are whole numbers from 0 to 255, scaled to 0–1 for Color.
@@ -4520,62 +4520,62 @@ namespace VelveRo
                 float colorG = Convert.ToInt32(dummy);
                 dummy = read.ReadLine();
                 float colorB = Convert.ToInt32(dummy);
-                Color modColor = new Color((colorR/255f), (colorG/255f), (colorB/255f));
+                Color mirageColor = new Color((colorR/255f), (colorG/255f), (colorB/255f));
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                float rotOverride = Convert.ToInt32(dummy);
+                float xSpeed = Convert.ToInt32(dummy);
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                float rotFinOverride = Convert.ToInt32(dummy);
+                float ySpeed = Convert.ToInt32(dummy);
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                bool colShrink = false;
+                bool disableMovement = false;
                 if(dummy.ToLower() == "true")
                 {
-                    colShrink = true;
+                    disableMovement = true;
                 }
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                bool atkColShrink = false;
+                bool applyGravity = false;
                 if (dummy.ToLower() == "true")
                 {
-                    atkColShrink = true;
+                    applyGravity = true;
                 }
                 read.Close();
 
-                //sanitize instances...no animation or atkAnimation
-                Texture2D[] moveAnimE = null;
-                Texture2D[] moveAnimW = null;
+                //sanitize instances...no animation or overlay
+                Texture2D[] animE = null;
+                Texture2D[] animW = null;
                 //pass those instances through if applicable
-                if(numMoveAnimFrames > 0 && overridesAnimations)
+                if(numAnimFrames > 0 && isAnim)
                 {
-                    moveAnimE = new Texture2D[numMoveAnimFrames];
-                    moveAnimW = new Texture2D[numMoveAnimFrames];
+                    animE = new Texture2D[numAnimFrames];
+                    animW = new Texture2D[numAnimFrames];
 
-                    for (int i = 1; i <= numMoveAnimFrames; i++)
+                    for (int i = 1; i <= numAnimFrames; i++)
                     {
-                        Texture2D animE = content.Load<Texture2D>(path + moveAnimLocation + "E" + i);
-                        moveAnimE[i-1] = animE;
-                        Texture2D animW = content.Load<Texture2D>(path + moveAnimLocation + "W" + i);
-                        moveAnimW[i-1] = animW;
+                        Texture2D frameE = content.Load<Texture2D>(path + animLocation + "E" + i);
+                        animE[i-1] = frameE;
+                        Texture2D frameW = content.Load<Texture2D>(path + animLocation + "W" + i);
+                        animW[i-1] = frameW;
                     }
                 }
-                Texture2D[] AtkAnimE = null;
-                Texture2D[] AtkAnimW = null;
-                if (numAtkAnimFrames > 0 && overridesAtkAnims)
+                Texture2D[] overlayE = null;
+                Texture2D[] overlayW = null;
+                if (numOverlayFrames > 0 && isOverlay)
                 {
-                    AtkAnimE = new Texture2D[numAtkAnimFrames];
-                    AtkAnimW = new Texture2D[numAtkAnimFrames];
+                    overlayE = new Texture2D[numOverlayFrames];
+                    overlayW = new Texture2D[numOverlayFrames];
 
-                    for (int i = 1; i <= numAtkAnimFrames; i++)
+                    for (int i = 1; i <= numOverlayFrames; i++)
                     {
-                        Texture2D animE = content.Load<Texture2D>(path + AtkAnimLocation + "E" + i);
-                        AtkAnimE[i-1] = animE;
-                        Texture2D animW = content.Load<Texture2D>(path + AtkAnimLocation + "W" + i);
-                        AtkAnimW[i-1] = animW;
+                        Texture2D frameE = content.Load<Texture2D>(path + overlayLocation + "E" + i);
+                        overlayE[i-1] = frameE;
+                        Texture2D frameW = content.Load<Texture2D>(path + overlayLocation + "W" + i);
+                        overlayW[i-1] = frameW;
                     }
                 }
-                MoveAction act = new MoveAction(XSpedOver, overridesAnimations, moveAnimE, moveAnimW,overridesAtkAnims,AtkAnimE,AtkAnimW, collisionLeftClip, collisionRightClip, colAlphaOverride, modColor,colShrink,atkColShrink, rotOverride, rotFinOverride,this,comboNumber);
+                MoveAction act = new MoveAction(manaCost, isAnim, animE, animW,isOverlay,overlayE,overlayW, duration, cooldown, mirageDur, mirageColor,disableMovement,applyGravity, xSpeed, ySpeed,this,comboNumber);
 
                 return act;
             }
@@ -4584,55 +4584,44 @@ namespace VelveRo
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
                 int comboNumber = Convert.ToInt32(dummy);
-                //SPEED OVERRIDE
+                //MANA COST
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                int XSpedOver = Convert.ToInt32(dummy);
-                //ANIMATION OVERRIDE
+                int manaCost = Convert.ToInt32(dummy);
+                //ANIMATION
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                bool overridesAnimations = false;
+                bool isAnim = false;
                 if (dummy.ToLower() == "true")
                 {
-                    overridesAnimations = true;
+                    isAnim = true;
                 }
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                int numMoveAnimFrames = Convert.ToInt32(dummy);
+                int numAnimFrames = Convert.ToInt32(dummy);
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                string moveAnimLocation = dummy;
+                string animLocation = dummy;
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                bool overridesAtkAnims = false;
+                bool isOverlay = false;
                 if (dummy.ToLower() == "true")
                 {
-                    overridesAtkAnims = true;
+                    isOverlay = true;
                 }
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                int numAtkAnimFrames = Convert.ToInt32(dummy);
+                int numOverlayFrames = Convert.ToInt32(dummy);
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                string AtkAnimLocation = dummy;
+                string overlayLocation = dummy;
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                int collisionLeftClip = Convert.ToInt32(dummy);
+                int duration = Convert.ToInt32(dummy);
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                int collisionRightClip = Convert.ToInt32(dummy);
+                int cooldown = Convert.ToInt32(dummy);
                 read.ReadLine(); read.ReadLine();
-                dummy = read.ReadLine();
-                int actFrameCount = Convert.ToInt32(dummy);
-                int[] actFrames = new int[actFrameCount];
-                read.ReadLine();
-                for (int i = 0; i < actFrameCount; i++)
-                {
-                    read.ReadLine();
-                    dummy = read.ReadLine();
-                    actFrames[i] = Convert.ToInt32(dummy);
-                }
-                read.ReadLine(); read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
                 int blastFrameCount = Convert.ToInt32(dummy);
                 int[] blastFrames = new int[blastFrameCount];
@@ -4643,33 +4632,38 @@ namespace VelveRo
                     dummy = read.ReadLine();
                     blastFrames[i] = Convert.ToInt32(dummy);
                 }
+                read.ReadLine(); read.ReadLine(); read.ReadLine();
+                dummy = read.ReadLine();
+                int actFrameCount = Convert.ToInt32(dummy);
+                int[] actFrames = new int[actFrameCount];
+                read.ReadLine();
+                for (int i = 0; i < actFrameCount; i++)
+                {
+                    read.ReadLine();
+                    dummy = read.ReadLine();
+                    actFrames[i] = Convert.ToInt32(dummy);
+                }
 
                 read.ReadLine(); read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                string rangedAtkLocation = dummy;
-                Texture2D rangedAtkImage = content.Load<Texture2D>(path + rangedAtkLocation);
+                string bulletLocation = dummy;
+                Texture2D bulletImg = content.Load<Texture2D>(path + bulletLocation);
 
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                float projDist = Convert.ToInt32(dummy);
+                float fireAngle = Convert.ToInt32(dummy);
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                float projRot = Convert.ToInt32(dummy);
+                float spread = Convert.ToInt32(dummy);
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                float kbAngle = Convert.ToInt32(dummy);
+                float fireSpeed = Convert.ToInt32(dummy);
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                int yOffset = Convert.ToInt32(dummy);
+                int damage = Convert.ToInt32(dummy);
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                int xOffset = Convert.ToInt32(dummy);
-                read.ReadLine(); read.ReadLine();
-                dummy = read.ReadLine();
-                int YBlastOffset = Convert.ToInt32(dummy);
-                read.ReadLine(); read.ReadLine();
-                dummy = read.ReadLine();
-                int XBlastOffset = Convert.ToInt32(dummy);
+                int stunDur = Convert.ToInt32(dummy);
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
                 int invulDur = Convert.ToInt32(dummy);
@@ -4678,34 +4672,40 @@ namespace VelveRo
                 int knockback = Convert.ToInt32(dummy);
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                int damage = Convert.ToInt32(dummy);
+                int xBlastOffset = Convert.ToInt32(dummy);
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                int animLength = Convert.ToInt32(dummy);
+                int yBlastOffset = Convert.ToInt32(dummy);
+                read.ReadLine(); read.ReadLine();
+                dummy = read.ReadLine();
+                int xBulletOffset = Convert.ToInt32(dummy);
+                read.ReadLine(); read.ReadLine();
+                dummy = read.ReadLine();
+                int yBulletOffset = Convert.ToInt32(dummy);
                 read.Close();
 
-                // Range abilities load frames whenever the count is positive, whether or not an
-                // override is on, and pass empty arrays for zero.
-                Texture2D[] moveAnimE = new Texture2D[numMoveAnimFrames];
-                Texture2D[] moveAnimW = new Texture2D[numMoveAnimFrames];
-                for (int i = 1; i <= numMoveAnimFrames; i++)
+                // Range abilities load frames whenever the count is positive, whether or not the
+                // animation or overlay is on, and pass empty arrays for zero.
+                Texture2D[] animE = new Texture2D[numAnimFrames];
+                Texture2D[] animW = new Texture2D[numAnimFrames];
+                for (int i = 1; i <= numAnimFrames; i++)
                 {
-                    Texture2D tempT = content.Load<Texture2D>(path + moveAnimLocation + "E" + i);
-                    moveAnimE[i - 1] = tempT;
-                    tempT = content.Load<Texture2D>(path + moveAnimLocation + "W" + i);
-                    moveAnimW[i - 1] = tempT;
+                    Texture2D tempT = content.Load<Texture2D>(path + animLocation + "E" + i);
+                    animE[i - 1] = tempT;
+                    tempT = content.Load<Texture2D>(path + animLocation + "W" + i);
+                    animW[i - 1] = tempT;
                 }
 
-                Texture2D[] atkAnimE = new Texture2D[numAtkAnimFrames];
-                Texture2D[] atkAnimW = new Texture2D[numAtkAnimFrames];
-                for (int i = 1; i <= numAtkAnimFrames; i++)
+                Texture2D[] overlayE = new Texture2D[numOverlayFrames];
+                Texture2D[] overlayW = new Texture2D[numOverlayFrames];
+                for (int i = 1; i <= numOverlayFrames; i++)
                 {
-                    Texture2D tempT = content.Load<Texture2D>(path + AtkAnimLocation + "E" + i);
-                    atkAnimE[i - 1] = tempT;
-                    tempT = content.Load<Texture2D>(path + AtkAnimLocation + "W" + i);
-                    atkAnimW[i - 1] = tempT;
+                    Texture2D tempT = content.Load<Texture2D>(path + overlayLocation + "E" + i);
+                    overlayE[i - 1] = tempT;
+                    tempT = content.Load<Texture2D>(path + overlayLocation + "W" + i);
+                    overlayW[i - 1] = tempT;
                 }
-                RangedAction act = new RangedAction(actFrames, blastFrames, rangedAtkImage, invulDur, knockback, damage, animLength, projDist, projRot, kbAngle, yOffset, xOffset, YBlastOffset, XBlastOffset, XSpedOver, collisionLeftClip, collisionRightClip, overridesAnimations, moveAnimE, moveAnimW, overridesAtkAnims, atkAnimE, atkAnimW, this, comboNumber);
+                RangedAction act = new RangedAction(blastFrames, actFrames, bulletImg, xBlastOffset, yBlastOffset, xBulletOffset, yBulletOffset, fireAngle, spread, fireSpeed, damage, stunDur, invulDur, knockback, manaCost, duration, cooldown, isAnim, animE, animW, isOverlay, overlayE, overlayW, this, comboNumber);
 
                 return act;
             }
@@ -4714,46 +4714,46 @@ namespace VelveRo
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
                 int comboNumber = Convert.ToInt32(dummy);
-                //SPEED OVERRIDE
+                //MANA COST
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                int XSpedOver = Convert.ToInt32(dummy);
-                //ANIMATION OVERRIDE
+                int manaCost = Convert.ToInt32(dummy);
+                //ANIMATION
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                bool overridesAnimations = false;
+                bool isAnim = false;
                 if (dummy.ToLower() == "true")
                 {
-                    overridesAnimations = true;
+                    isAnim = true;
                 }
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                int numMoveAnimFrames = Convert.ToInt32(dummy);
+                int numAnimFrames = Convert.ToInt32(dummy);
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                string moveAnimLocation = dummy;
+                string animLocation = dummy;
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                bool overridesAtkAnims = false;
+                bool isOverlay = false;
                 if (dummy.ToLower() == "true")
                 {
-                    overridesAtkAnims = true;
+                    isOverlay = true;
                 }
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                int numAtkAnimFrames = Convert.ToInt32(dummy);
+                int numOverlayFrames = Convert.ToInt32(dummy);
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                string AtkAnimLocation = dummy;
+                string overlayLocation = dummy;
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                int collisionLeftClip = Convert.ToInt32(dummy);
+                int duration = Convert.ToInt32(dummy);
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                int collisionRightClip = Convert.ToInt32(dummy);
+                int cooldown = Convert.ToInt32(dummy);
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                int actFrame = Convert.ToInt32(dummy);
+                int damage = Convert.ToInt32(dummy);
                 //atkOffsets
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
@@ -4766,17 +4766,17 @@ namespace VelveRo
                 int knockback = Convert.ToInt32(dummy);
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                int animLength = Convert.ToInt32(dummy);
+                int invulDur = Convert.ToInt32(dummy);
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                int animFrames = Convert.ToInt32(dummy);
+                int numGraphicFrames = Convert.ToInt32(dummy);
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                string animLocation = dummy;
-                //damageAndDur
+                string graphicLocation = dummy;
+                //hit area frame rate and lifetime
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                int damage = Convert.ToInt32(dummy);
+                int graphicFrameRate = Convert.ToInt32(dummy);
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
                 int actFrameCount = Convert.ToInt32(dummy);
@@ -4790,7 +4790,7 @@ namespace VelveRo
                 }
                 read.ReadLine(); read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
-                int invulDur = Convert.ToInt32(dummy);
+                int atkDur = Convert.ToInt32(dummy);
                 read.ReadLine(); read.ReadLine();
                 dummy = read.ReadLine();
                 int frameRate = Convert.ToInt32(dummy);
@@ -4798,28 +4798,9 @@ namespace VelveRo
 
 
 
-                Texture2D[] moveAnimE = new Texture2D[numMoveAnimFrames];
-                Texture2D[] moveAnimW = new Texture2D[numMoveAnimFrames];
-                for (int i = 1; i <= numMoveAnimFrames; i++)
-                {
-                    Texture2D tempT = content.Load<Texture2D>(path + moveAnimLocation + "E" + i);
-                    moveAnimE[i - 1] = tempT;
-                    tempT = content.Load<Texture2D>(path + moveAnimLocation + "W" + i);
-                    moveAnimW[i - 1] = tempT;
-                }
-
-                Texture2D[] atkAnimE = new Texture2D[numAtkAnimFrames];
-                Texture2D[] atkAnimW = new Texture2D[numAtkAnimFrames];
-                for (int i = 1; i <= numAtkAnimFrames; i++)
-                {
-                    Texture2D tempT = content.Load<Texture2D>(path + AtkAnimLocation + "E" + i);
-                    atkAnimE[i - 1] = tempT;
-                    tempT = content.Load<Texture2D>(path + AtkAnimLocation + "W" + i);
-                    atkAnimW[i - 1] = tempT;
-                }
-                Texture2D[] animE = new Texture2D[animFrames];
-                Texture2D[] animW = new Texture2D[animFrames];
-                for (int i = 1; i <= animFrames; i++)
+                Texture2D[] animE = new Texture2D[numAnimFrames];
+                Texture2D[] animW = new Texture2D[numAnimFrames];
+                for (int i = 1; i <= numAnimFrames; i++)
                 {
                     Texture2D tempT = content.Load<Texture2D>(path + animLocation + "E" + i);
                     animE[i - 1] = tempT;
@@ -4827,10 +4808,29 @@ namespace VelveRo
                     animW[i - 1] = tempT;
                 }
 
-                int animCycle = 0;
-                // The animation cycle always starts at 0. The frame rate is set after
+                Texture2D[] overlayE = new Texture2D[numOverlayFrames];
+                Texture2D[] overlayW = new Texture2D[numOverlayFrames];
+                for (int i = 1; i <= numOverlayFrames; i++)
+                {
+                    Texture2D tempT = content.Load<Texture2D>(path + overlayLocation + "E" + i);
+                    overlayE[i - 1] = tempT;
+                    tempT = content.Load<Texture2D>(path + overlayLocation + "W" + i);
+                    overlayW[i - 1] = tempT;
+                }
+                Texture2D[] graphicE = new Texture2D[numGraphicFrames];
+                Texture2D[] graphicW = new Texture2D[numGraphicFrames];
+                for (int i = 1; i <= numGraphicFrames; i++)
+                {
+                    Texture2D tempT = content.Load<Texture2D>(path + graphicLocation + "E" + i);
+                    graphicE[i - 1] = tempT;
+                    tempT = content.Load<Texture2D>(path + graphicLocation + "W" + i);
+                    graphicW[i - 1] = tempT;
+                }
+
+                int stunDur = 0;
+                // Close abilities never stun. The animation frame rate is set after
                 // construction.
-                CloseAction act = new CloseAction(actFrame, animE, animW, damage, invulDur, atkXOffset, atkYOffset, knockback, animCycle, animLength, XSpedOver, collisionLeftClip, collisionRightClip, overridesAnimations, overridesAtkAnims, moveAnimE, moveAnimW, atkAnimE, atkAnimW, this, comboNumber);
+                CloseAction act = new CloseAction(damage, graphicE, graphicW, graphicFrameRate, atkDur, atkXOffset, atkYOffset, knockback, stunDur, invulDur, manaCost, duration, cooldown, isAnim, isOverlay, animE, animW, overlayE, overlayW, this, comboNumber);
                 act.frameRate = frameRate;
                 dummyString = dummy;
                 return (act);

@@ -144,7 +144,7 @@ namespace VelveRo
                                             // One seventh of a pixel per frame. It is applied once
                                             // per player touching a lift, so two players raise the
                                             // others twice as fast.
-                                            b.sprite.position.Y -= 0.14285715f;
+                                            b.sprite.position.Y -= 1f / 7;
                                             // Keeps the raised lifts from going higher than 100 px
                                             // below the point where their full image would fit.
                                             if (b.position().Y <= BG.image.Height - b.sprite.image.Height + 100)

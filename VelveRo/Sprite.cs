@@ -893,7 +893,7 @@ namespace VelveRo
                         // speed; speed only drives the straight part.
                         xInput[n] = xInput[n] + MathHelper.TwoPi / 200;
                         // Wraps after one full turn so xInput stays within 0 to 2π.
-                        if (xInput[n] > 6.28318548f) { xInput[n] = 0; }
+                        if (xInput[n] > MathHelper.TwoPi) { xInput[n] = 0; }
                         velocity.Y += (float)(Math.Sin(MathHelper.ToRadians(sinAngle[n])) * Math.Sin(xInput[n])) * amplitude[n];
                         velocity.X += (float)(Math.Cos(MathHelper.ToRadians(sinAngle[n])) * Math.Sin(xInput[n])) * amplitude[n];
                         velocity.X += (float)(Math.Cos(MathHelper.ToRadians(angle[n])) * speed[n]);
@@ -902,7 +902,7 @@ namespace VelveRo
                     case "sin":
                         // Wraps back by one full turn, so the phase stays within 0 to 2π.
                         xInput[n] = xInput[n] + MathHelper.Pi * speed[n] / 100;
-                        if (xInput[n] > 6.28318548f) { xInput[n] -= 6.28318548f; }
+                        if (xInput[n] > MathHelper.TwoPi) { xInput[n] -= MathHelper.TwoPi; }
                         velocity.Y += (float)(Math.Sin(MathHelper.ToRadians(sinAngle[n])) * Math.Sin(xInput[n])) * amplitude[n] * speed[n];
                         velocity.X += (float)(Math.Cos(MathHelper.ToRadians(sinAngle[n])) * Math.Sin(xInput[n])) * amplitude[n] * speed[n];
                         break;

@@ -297,7 +297,7 @@ namespace VelveRo
                     // The step here is a fixed pi/100, so one wave takes 200 ticks whatever the
                     // speed. speed only sets the straight drift below.
                     xInput[i] += MathHelper.Pi / 100;
-                    if (xInput[i] > 6.28318548f)
+                    if (xInput[i] > MathHelper.TwoPi)
                     {
                         xInput[i] = 0f;
                     }
@@ -314,9 +314,9 @@ namespace VelveRo
                     // The phase step scales with speed, and so does the wave height, which is
                     // amplitude * speed.
                     xInput[i] += MathHelper.Pi * speed[i] / 100;
-                    if (xInput[i] > 6.28318548f)
+                    if (xInput[i] > MathHelper.TwoPi)
                     {
-                        xInput[i] -= 6.28318548f;
+                        xInput[i] -= MathHelper.TwoPi;
                     }
                     velocity.Y += (float)(Math.Sin(MathHelper.ToRadians(sinAngle[i])) * Math.Sin(xInput[i])) * amplitude[i] * speed[i];
                     velocity.X += (float)(Math.Cos(MathHelper.ToRadians(sinAngle[i])) * Math.Sin(xInput[i])) * amplitude[i] * speed[i];
