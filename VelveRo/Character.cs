@@ -1038,9 +1038,9 @@ namespace VelveRo
                 read.ReadLine();
                 read.ReadLine();
                 read.ReadLine();
-                //projectile graphics
+                //projectile speed
                 dummy = read.ReadLine();
-                int projectileGraphics = (int)Convert.ToDouble(dummy);
+                int projectileSpeed = (int)Convert.ToDouble(dummy);
                 read.ReadLine();
                 read.ReadLine();
                 //projectile y offset
@@ -1063,7 +1063,7 @@ namespace VelveRo
                 if (this.isRanged)
                 {
                     Texture2D bullet = content.Load<Texture2D>(path + "ProjectileE" + j);
-                    RAttack a = new RAttack(0, 0, 'E', projectileGraphics, bullet, damage, stunDur, invulDur, knockback, this);
+                    RAttack a = new RAttack(0, 0, 'E', projectileSpeed, bullet, damage, stunDur, invulDur, knockback, this);
                     atk[j-1] = a;
                 }
                 else

@@ -95,7 +95,6 @@ namespace VelveRo
             secondaryActionManaDrain = manaRegen;
             //Electroburst
             Texture2D[] electrobust1 = { content.Load<Texture2D>(fileLoc + "ElectroburstAnimE1") };
-            Texture2D[][] animELotus = { electrobust1 };
             
             // Only animE[0] of this ability is read here, as the pose while the burst is active.
             Ability Electroburst = new Ability(0, 60, 5, true, false, electrobust1, electrobust1, null, null, this, 15);

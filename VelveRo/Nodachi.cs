@@ -40,7 +40,7 @@ namespace VelveRo
             atk = new Attack[2];
 
             //ATTACK 1
-            int[] numHitboxes = { 2 }, actFrames1 = { -50 }, actFrames2 = { 60 };
+            int[] hitFrames = { 2 }, xOffsets = { -50 }, yOffsets = { 60 };
             Texture2D[] blastE1 = { content.Load<Texture2D>(path + "BlastE1") }, blastW1 = 
                 { content.Load<Texture2D>(path + "BlastW1") };
 
@@ -75,11 +75,11 @@ namespace VelveRo
             AtkW[0][4] = tex;
 
             //attack parts
-            atk[0] = new MeleeAttack(numHitboxes, actFrames1, actFrames2, blastE1, blastW1, 10, 0, 0, 30, this);
+            atk[0] = new MeleeAttack(hitFrames, xOffsets, yOffsets, blastE1, blastW1, 10, 0, 0, 30, this);
             atk[0].setXMovement(0.0f);
 
             //ATTACK 2
-            numHitboxes = new int[] { 1 }; actFrames1 = new int[] { -40 }; actFrames2 = new int[] { 60 };
+            hitFrames = new int[] { 1 }; xOffsets = new int[] { -40 }; yOffsets = new int[] { 60 };
             blastE1 = new Texture2D[1];
             blastW1 = new Texture2D[1];
             blastE1[0] = content.Load<Texture2D>(path + "BlastE2");
@@ -116,7 +116,7 @@ namespace VelveRo
             AtkW[1][5] = tex;
 
             //attack parts
-            atk[1] = new MeleeAttack(numHitboxes, actFrames1, actFrames2, blastE1, blastW1, 10, 0, 0, 30, this);
+            atk[1] = new MeleeAttack(hitFrames, xOffsets, yOffsets, blastE1, blastW1, 10, 0, 0, 30, this);
             atk[1].setXMovement(0.0f);
 
             // From here the crouch attack reuses the first blast texture for both facings.
@@ -130,10 +130,10 @@ namespace VelveRo
             atkFrameRate[0] = 9;
 
             //crouch attack (horribly shoddy code, hard coded code bits)
-            int[] numHitboxes2 = { 3 }, actFrames12 = { 8 }, actFrames22 = { 22 };
-            // Crouch attack: 3 hitboxes, active from frame 8 to frame 22.
+            int[] crouchHitFrames = { 3 }, crouchXOffsets = { 8 }, crouchYOffsets = { 22 };
+            // Crouch attack: one hit box on frame 3, 8 px ahead and 22 px up.
             crouchAtk = new Attack[1];
-            crouchAtk[0] = new MeleeAttack(numHitboxes2, actFrames12, actFrames22, 
+            crouchAtk[0] = new MeleeAttack(crouchHitFrames, crouchXOffsets, crouchYOffsets, 
                 blastE1, blastW1, 10, 20, 0, 60, this);
 
             //Walk attack
@@ -165,11 +165,11 @@ namespace VelveRo
             blastW1[1] = content.Load<Texture2D>(path + "FallAtkBlastW2");
             blastE1[2] = content.Load<Texture2D>(path + "FallAtkBlastE3");
             blastW1[2] = content.Load<Texture2D>(path + "FallAtkBlastW3");
-            // Each of the three fall-attack blasts gets its own hitbox count (1, 2, 3), all
-            // sharing the same active window of -15 to 65.
-            int[] numHitboxes3 = { 1, 2, 3 }, actFrames13 = { -15, -15, -15 }, actFrames23 = { 65, 65, 65 };
+            // The fall attack hits on frames 1, 2 and 3, each with the matching blast texture,
+            // 15 px behind and 65 px up.
+            int[] fallHitFrames = { 1, 2, 3 }, fallXOffsets = { -15, -15, -15 }, fallYOffsets = { 65, 65, 65 };
             fallAtk = new Attack[1];
-            fallAtk[0] = new MeleeAttack(numHitboxes3, actFrames13,actFrames23,
+            fallAtk[0] = new MeleeAttack(fallHitFrames, fallXOffsets,fallYOffsets,
                 blastE1, blastW1, 10, 0, 0, 20, this);
 
             this.canDoubleJump = true;
@@ -178,9 +178,9 @@ namespace VelveRo
             blastE1 = new Texture2D[1]; blastW1 = new Texture2D[1];
             blastE1[0] = content.Load<Texture2D>(path + "JumpAtkBlastE1");
             blastW1[0] = content.Load<Texture2D>(path + "JumpAtkBlastW1");
-            int[] numHitboxes4 = { 1 }, actFrames14 = { -35 }, actFrames24 = { 145 };
+            int[] jumpHitFrames = { 1 }, jumpXOffsets = { -35 }, jumpYOffsets = { 145 };
             jumpAtk = new Attack[1];
-            jumpAtk[0] = new MeleeAttack(numHitboxes4, actFrames14, actFrames24, 
+            jumpAtk[0] = new MeleeAttack(jumpHitFrames, jumpXOffsets, jumpYOffsets, 
                 blastE1, blastW1, 10, 0, 0, 20, this);
 
             // One entry per animation frame of each standing attack, four ints each. Only the
