@@ -126,16 +126,16 @@ namespace VelveRo
             string manip = InputString;
             string toType = "";
             char next = manip.ToCharArray().ElementAt(0);
-            bool o = false;
+            bool isAnimated = false;
             while (next != ',') { toType += next; manip = manip.Substring(1); next = manip.ToCharArray().ElementAt(0); }
             if (!toType.Contains("Hazard")) { return this; }
-            if (toType.Contains("Anim")) { o = true; }
+            if (toType.Contains("Anim")) { isAnimated = true; }
             toType = "";
             int locX;
             int locY;
             int locW;
             int locH;
-            bool loo;
+            bool locLoops;
             float locDD;
             Rectangle loc;
             Color locc;
@@ -165,8 +165,8 @@ namespace VelveRo
             next = manip.ToCharArray().ElementAt(0);
             while (next != ',') { toType += next; manip = manip.Substring(1); next = manip.ToCharArray().ElementAt(0); }
             // Only the exact text "True", which is what bool.ToString writes, turns looping on.
-            if (toType == "True") { loo = true; }
-            else { loo = false; }
+            if (toType == "True") { locLoops = true; }
+            else { locLoops = false; }
             toType = "";
             manip = manip.Substring(1);
             next = manip.ToCharArray().ElementAt(0);
@@ -206,7 +206,7 @@ namespace VelveRo
             String[] locAnimLoc = { "" };
             int animLength = 0;
 
-            if (o)
+            if (isAnimated)
             {
                 toType = "";
                 manip = manip.Substring(1);
@@ -228,12 +228,12 @@ namespace VelveRo
             Texture2D tmp = content.Load<Texture2D>(locLoc);
             // The constructor receives zero for all stats. Damage, invul, knockback and the timer
             // maxima come from later fields.
-            Hazard h = new Hazard(tmp, locLoc, loc, locDD, loo, 0, 0, 0, 0, 0);
-            if (o)
+            Hazard h = new Hazard(tmp, locLoc, loc, locDD, locLoops, 0, 0, 0, 0, 0);
+            if (isAnimated)
             {
                 Texture2D[] tmp1 = new Texture2D[locAnimLoc.Count()];
                 for (int i = 0; i < locAnimLoc.Count(); i++) { tmp1[i] = content.Load<Texture2D>(locAnimLoc[i]); }
-                h = new Hazard(tmp1, locAnimLoc, loc, locDD, loo, 0, 0, 0, 0, 0);
+                h = new Hazard(tmp1, locAnimLoc, loc, locDD, locLoops, 0, 0, 0, 0, 0);
             }
 
             int msize = 0;

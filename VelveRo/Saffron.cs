@@ -35,7 +35,7 @@ namespace VelveRo
             // Each entry pairs with the hit frame at the same index, so these arrays must all be
             // the same length.
             int[] attackOneXOffset = { -12, -2 }; //the X distance of each frame from the body
-            int[] attackOneWidth = { 42, 52 }; //the width of the atk box
+            int[] attackOneYOffset = { 42, 52 }; //the Y distance of each frame above the feet
             Texture2D[] attackOneSpacer = { content.Load<Texture2D>(key + "Spacer"), content.Load<Texture2D>(key + "Spacer") };
 
             //left facing attack one values
@@ -60,7 +60,7 @@ namespace VelveRo
 
             // Built before the arrays below are replaced. New arrays are created rather than
             // edited, so this attack keeps its own values.
-            atk[0] = new MeleeAttack(attackOneHitFrame, attackOneXOffset, attackOneWidth, attackOneSpacer, attackOneSpacerReverse, 10, 0, 0, 30, this);
+            atk[0] = new MeleeAttack(attackOneHitFrame, attackOneXOffset, attackOneYOffset, attackOneSpacer, attackOneSpacerReverse, 10, 0, 0, 30, this);
             atk[0].setXMovement(0f);
 
             // These names now hold the crouch attack's single hit frame on frame 3.
@@ -68,11 +68,11 @@ namespace VelveRo
             attackOneSpacerReverse = new Texture2D[1] { content.Load<Texture2D>(key + "Spacer") };
             attackOneHitFrame = new int[1] { 3 };
             attackOneXOffset = new int[1] { 8 };
-            attackOneWidth = new int[1] { 22 };
+            attackOneYOffset = new int[1] { 22 };
             
             // The west-facing spacer array is passed alongside the east-facing one, like the
             // standing attack.
-            crouchAtk = new Attack[1] { new MeleeAttack(attackOneHitFrame, attackOneXOffset, attackOneWidth, attackOneSpacer, attackOneSpacerReverse, 10, 20, 0, 60, this) };
+            crouchAtk = new Attack[1] { new MeleeAttack(attackOneHitFrame, attackOneXOffset, attackOneYOffset, attackOneSpacer, attackOneSpacerReverse, 10, 20, 0, 60, this) };
             StunE = new Texture2D[1];
             StunW = new Texture2D[1];
             StunE[0] = content.Load<Texture2D>(key + "StunE1");
